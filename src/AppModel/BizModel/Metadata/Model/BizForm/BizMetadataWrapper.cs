@@ -1,0 +1,10 @@
+namespace VALRELIO.Runtime.Metadata.Model.BizForm
+{
+    public interface IBizMetadataWrapper
+    {
+        string[] TargetMetadataNames
+        {
+            get;
+        }
+    }
+}

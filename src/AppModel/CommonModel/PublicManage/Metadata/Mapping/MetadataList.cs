@@ -1,0 +1,3 @@
+namespace VALRELIO.Runtime.Metadata.Mapping
+{
+}

@@ -1,0 +1,49 @@
+namespace VALRELIO.Runtime.Metadata.Validation.Validators.NamedSql
+{
+	using VALRELIO.Runtime.Metadata.Model;
+	using VALRELIO.Runtime.Metadata.Model.NamedSql;
+	using VALRELIO.Runtime.Metadata.Validation.ValidatorUtils;
+	using VALRELIO.Runtime.Validation;
+
+	/// <summary>
+	/// <see cref="ResultValueValidator">Validator</see><br/>
+	/// </summary>
+	public class ResultValueValidator : AbstractMetadataValidator
+	{
+		
+		/// <summary>
+		/// Gets the default message template.
+		/// </summary>
+		/// <value>The default message template.</value>
+		protected override string DefaultMessageTemplate
+		{
+			get	{ return ValidatorsResources.ResultValueValidatorDefaultMessageTemplate; }
+		}
+		
+		/// <summary>
+		/// Performs the validation.
+		/// </summary>
+		/// <param name="objectToValidate">Validation object</param>
+		/// <param name="currentTarget">Validation target object</param>
+		/// <param name="validationUri">Validation uri</param>
+		/// <param name="validationResults">Result set of validate</param>
+		protected override void DoValidate(object objectToValidate, object currentTarget,
+			ValidationURI validationUri, ValidationResults validationResults)
+		{ 
+			MetadataList<IResultInfo> t_ResultList = objectToValidate as MetadataList<IResultInfo>;
+			if (objectToValidate != null && currentTarget is IResultMapInfo)
+			{
+				foreach (IResultInfo t_Object in t_ResultList)
+				{
+					if (string.IsNullOrEmpty(t_Object.PropertyName) || string.IsNullOrEmpty(t_Object.ColumnName))
+					{
+						this.LogValidationResult(validationResults,
+							GetMessage(objectToValidate, validationUri, t_Object.Name),
+							currentTarget,
+							validationUri);
+					}
+				}
+			}
+		} 
+	}
+}

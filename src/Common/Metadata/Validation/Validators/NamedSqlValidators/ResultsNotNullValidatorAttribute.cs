@@ -1,0 +1,23 @@
+namespace VALRELIO.Runtime.Metadata.Validation.Validators.NamedSql
+{
+	using System;
+	using VALRELIO.Runtime.Validation;
+	using VALRELIO.Runtime.Validation.Validators;
+
+	/// <summary>
+	/// 结果集不为空校验器<br/>
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = true, Inherited = false)]
+	public class ResultsNotNullValidatorAttribute : ValidatorAttribute
+	{
+		/// <summary>
+		/// Do the create validator.
+		/// </summary>
+		/// <param name="targetType">Type of the target.</param>
+		/// <returns>Validator instance</returns>
+		protected override Validator DoCreateValidator(Type targetType)
+		{
+			return new ResultsNotNullValidator();
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace VALRELIO.Runtime.Metadata.Model.BI
+{
+    public enum Trend
+    {
+        None,
+        High,
+        Low
+    }
+}

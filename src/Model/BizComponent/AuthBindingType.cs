@@ -1,0 +1,11 @@
+namespace VALRELIO.Runtime.Metadata.Model.BizComponent
+{
+    public enum AuthBindingType
+    {
+        Page,
+        PageState,
+        PageAction,
+        Query,
+        ServiceOperation
+    }
+}

@@ -1,0 +1,12 @@
+namespace VALRELIO.Runtime.Metadata.Model.BizComponent
+{
+    public enum AuthItemLabel
+    {
+        Read=1,
+        Create,
+        Update,
+        Delete,
+        Execute,
+        DataIndependent
+    }
+}

@@ -1,0 +1,9 @@
+namespace VALRELIO.Runtime.Metadata.Model.BizComponent
+{
+    public enum ExecutionMode
+    {
+        None,
+        Default,
+        BizDim
+    }
+}

@@ -1,0 +1,7 @@
+namespace VALRELIO.Runtime.Metadata.CodeGen
+{
+    public interface ICodeGeneratorListener
+    {
+        void ExtendHandle();
+    }
+}

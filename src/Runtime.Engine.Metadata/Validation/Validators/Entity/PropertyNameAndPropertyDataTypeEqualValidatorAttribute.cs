@@ -1,0 +1,19 @@
+using System;
+
+using VALRELIO.Runtime.Validation;
+using VALRELIO.Runtime.Validation.Validators;
+
+namespace VALRELIO.Runtime.Metadata.Validation.Validators.Entity
+{
+    /// <summary>
+    /// PropertyNameAndPropertyDataTypeEqualValidator 属性
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property, AllowMultiple = true, Inherited = false)]
+    public class PropertyNameAndPropertyDataTypeEqualValidatorAttribute : ValidatorAttribute
+    {
+        protected override Validator DoCreateValidator(Type targetType)
+        {
+            return new PropertyNameAndPropertyDataTypeEqualValidator();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using VALRELIO.Runtime.Validation;
+using VALRELIO.Runtime.Validation.Validators;
+
+
+namespace VALRELIO.Runtime.Metadata.Validation.Validators.Entity
+{
+   /// <summary>
+   /// PropertyNameNhibernateKeywordValidator 属性
+   /// </summary>
+    public class PropertyNameNhibernateKeywordValidatorAttribute : ValueValidatorAttribute
+    {
+        protected override Validator DoCreateValidator(Type targetType)
+        {
+            return new PropertyNameNhibernateKeywordValidator();
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using VALRELIO.Runtime.Metadata.Mapping;
+using VALRELIO.Runtime.Metadata.Model.InheritedProcessor;
+using VALRELIO.Runtime.Metadata.Utility;
+namespace VALRELIO.Runtime.Metadata.Model.Entity
+{
+    public enum GenerateType
+    {
+        Auto,
+        Assigned
+    }
+    public interface IEntityKeyInfo : IMetadataObject, IOwnerAware, IInheritSupport
+    {
+        string PropertyName
+        {
+            get;
+            set;
+        }
+        GenerateType GenerateType
+        {
+            get;
+            set;
+        }
+        IEntityInfo Entity
+        {
+            get;
+        }
+        IPropertyInfo KeyProperty
+        {
+            get;
+        }
+    }
+}

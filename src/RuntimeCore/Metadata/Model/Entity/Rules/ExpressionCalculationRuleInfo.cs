@@ -1,0 +1,17 @@
+using VALRELIO.Runtime.Metadata.Utility;
+namespace VALRELIO.Runtime.Metadata.Model.Entity.Rules
+{
+    public interface IExpressionCalculationRuleInfo : ICalculationInfo, IRuleInfo, IMetadataObject, IOwnerAware, IInheritSupport
+    {
+        string Expression
+        {
+            get;
+            set;
+        }
+        string Dependency
+        {
+            get;
+            set;
+        }
+    }
+}

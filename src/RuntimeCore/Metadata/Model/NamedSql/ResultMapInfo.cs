@@ -1,0 +1,23 @@
+using VALRELIO.Runtime.Metadata.Mapping;
+using VALRELIO.Runtime.Metadata.Model.Enums;
+using VALRELIO.Runtime.Metadata.Model.InheritedProcessor;
+using VALRELIO.Runtime.Metadata.Utility;
+namespace VALRELIO.Runtime.Metadata.Model.NamedSql
+{
+    public interface IResultMapInfo : IMetadataObject, IOwnerAware, IInheritSupport
+    {
+        DataType ComplexDataType
+        {
+            get;
+            set;
+        }
+        MetadataList<IResultInfo> Results
+        {
+            get;
+        }
+        IRootMetadataObject RootMetadataObject
+        {
+            get;
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System.Xml.Serialization;
+using VALRELIO.Runtime.Common.Diagnostics;
+using VALRELIO.Runtime.Metadata.Utility;
+namespace VALRELIO.Runtime.Metadata.Model.NamedSql
+{
+    public enum DirectionType
+    {
+        In,
+        Out,
+        Ref
+    }
+}
+namespace VALRELIO.Runtime.Metadata.Model.NamedSql
+{
+    public interface ISqlParamInfo : IMetadataObject, IOwnerAware, IInheritSupport
+    {
+        DataType ParamDataType
+        {
+            get;
+            set;
+        }
+        DirectionType Direction
+        {
+            get;
+            set;
+        }
+    }
+}

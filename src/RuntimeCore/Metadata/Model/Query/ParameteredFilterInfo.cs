@@ -1,0 +1,12 @@
+using VALRELIO.Runtime.Common.Diagnostics;
+namespace VALRELIO.Runtime.Metadata.Model.Query
+{
+    public interface IParameteredFilterInfo : IFilterInfo, IMetadataObject, IOwnerAware, IInheritSupport
+    {
+        string ParameterName
+        {
+            get;
+            set;
+        }
+    }
+}

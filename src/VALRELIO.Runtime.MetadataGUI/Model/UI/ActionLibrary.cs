@@ -1,0 +1,31 @@
+using VALRELIO.Runtime.Metadata.Engine.Serialization;
+using VALRELIO.Runtime.Metadata.Utils;
+using VALRELIO.Runtime.Metadata.Model.Core;
+
+namespace VALRELIO.Runtime.Metadata.Model.UI
+{
+    [XStreamAlias("actionLibrary")]
+    public class ActionLibrary : AbstractMetadataObject
+    {
+
+        private MetadataList<IActionInfo> items;
+
+        public ActionLibrary()
+        {
+        }
+
+        public MetadataList<IActionInfo> Items
+        {
+            get
+            {
+                if (items == null)
+                {
+                    items = new MetadataList<IActionInfo>(this, "Items");
+                }
+                return items;
+            }
+        }
+
+
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+
+using VALRELIO.Runtime.Validation.Validators;
+using VALRELIO.Runtime.Validation;
+
+namespace VALRELIO.Runtime.Metadata.Validation.Validators.Table
+{
+    [AttributeUsage(
+        AttributeTargets.Property,
+        AllowMultiple = true,
+        Inherited = false)]
+    public class ColumnLengthValidatorAttribute : ValidatorAttribute
+    {
+        protected override Validator DoCreateValidator(Type targetType)
+        {
+            return new ColumnLengthValueValidator();
+        }
+    }
+}

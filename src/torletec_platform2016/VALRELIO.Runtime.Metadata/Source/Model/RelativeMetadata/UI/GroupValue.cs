@@ -1,0 +1,8 @@
+namespace VALRELIO.Runtime.Metadata.Model.UI
+{
+    public enum GroupValue
+    {
+        And,
+        Or
+    }
+}

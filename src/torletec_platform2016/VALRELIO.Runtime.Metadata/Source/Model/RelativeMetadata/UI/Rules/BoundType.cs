@@ -1,0 +1,9 @@
+namespace VALRELIO.Runtime.Metadata.Model.UI.Rules
+{
+    public enum BoundType
+    {
+        Include,
+        Exclude,
+        Ignore
+    }
+}

@@ -1,0 +1,8 @@
+namespace VALRELIO.Runtime.Metadata.Model.UI.Rules
+{
+    public enum RunAt
+    {
+        Server,
+        All
+    }
+}

@@ -1,0 +1,9 @@
+namespace VALRELIO.Runtime.Metadata.Model.UI
+{
+    public enum StateItemType
+    {
+        none,
+        @true,
+        @false
+    }
+}

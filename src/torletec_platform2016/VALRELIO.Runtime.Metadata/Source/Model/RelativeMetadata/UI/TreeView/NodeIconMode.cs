@@ -1,0 +1,7 @@
+namespace VALRELIO.Runtime.Metadata.Model.UI.TreeView
+{
+    public enum NodeIconMode
+    {
+        BranchLeaf, NodeType
+    }
+}

@@ -1,0 +1,9 @@
+namespace VALRELIO.Runtime.Metadata.Model.UI
+{
+    public enum TriggerMode
+    {
+        before,
+        after,
+        timing
+    }
+}

@@ -1,0 +1,9 @@
+namespace VALRELIO.Runtime.Metadata.Model.Query
+{
+    public enum JoinType
+    {
+        InnerJoin,
+        LeftJoin,
+        RightJoin
+    }
+}

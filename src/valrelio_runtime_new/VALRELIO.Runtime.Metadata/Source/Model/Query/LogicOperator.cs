@@ -1,0 +1,9 @@
+namespace VALRELIO.Runtime.Metadata.Model.Query
+{
+    public enum LogicOperator
+    {
+        And,
+        Or,
+        Not
+    }
+}

@@ -1,0 +1,8 @@
+namespace VALRELIO.Runtime.Metadata.Model.Query
+{
+    public enum SortDirection
+    {
+        Asc,
+        Desc
+    }
+}
