@@ -1,16 +1,11 @@
 using System;
 using System.Collections.Generic;
 using VALRELIO.Runtime.Core.Transactions;
-using VALRELIO.Runtime.Core.ORMap.Parsing;
-using VALRELIO.Runtime.DataService;
 using VALRELIO.Runtime.Metadata.Model;
 using System.Globalization;
 using VALRELIO.Runtime.Metadata.Model.BizComponent;
-using VALRELIO.Runtime.Metadata.Model.ObjectBuilders;
 using VALRELIO.Runtime.Metadata.Model.BizForm;
 using VALRELIO.Runtime.Ioc;
-using VALRELIO.Runtime.Metadata.Publishing;
-using VALRELIO.Runtime.Metadata.Model.Types;
 
 namespace VALRELIO.Runtime.Metadata.Engine.DynamicBizComponent
 {

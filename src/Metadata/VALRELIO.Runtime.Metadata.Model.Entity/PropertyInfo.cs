@@ -4,10 +4,8 @@ namespace VALRELIO.Runtime.Metadata.Model.Query {
   using VALRELIO.Runtime.Core;
   using VALRELIO.Runtime.Metadata.Engine;
   using VALRELIO.Runtime.Metadata.Engine.Serialization;
-  using VALRELIO.Runtime.Metadata.Model.Constraints;
   using VALRELIO.Runtime.Metadata.Model.Entity;
   using VALRELIO.Runtime.Metadata.Model.Event;
-  using VALRELIO.Runtime.Metadata.Model.Interaction;
   using VALRELIO.Runtime.Metadata.Utils;
   using VALRELIO.Runtime.Validation.Validators;
   using VALRELIO.Runtime.Metadata.Validation.Validators.Entity;

@@ -7,7 +7,6 @@ namespace VALRELIO.Runtime.Metadata.Model.Query {
   using VALRELIO.Runtime.Metadata.Engine.Serialization;
   using VALRELIO.Runtime.Metadata.Model.Entity;
   using VALRELIO.Runtime.Metadata.Model.Event;
-  using VALRELIO.Runtime.Metadata.Model.Interaction;
   using VALRELIO.Runtime.Metadata.Model.Service;
   using VALRELIO.Runtime.Validation.Validators;
   using VALRELIO.Runtime.Metadata.Validation.Validators;
@@ -21,7 +20,7 @@ namespace VALRELIO.Runtime.Metadata.Model.Query {
   [XStreamAlias("queryEntity")]
   [RootMetadataObject("queryEntity", RootObjectType.QueryEntity)]
   
-  public class QueryEntityInfo : EntityInfo, IQueryEntityInfo {
+  public class QueryEntityInfo : EntityInfo, IQueryEntityInfo, IServiceDescriptor {
 
     public QueryEntityInfo(){
       this.filters = new MetadataList<IFilterInfo>(this, "filters");

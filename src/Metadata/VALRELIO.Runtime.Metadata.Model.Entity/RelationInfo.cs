@@ -4,7 +4,6 @@ namespace VALRELIO.Runtime.Metadata.Model.Entity {
   using VALRELIO.Runtime.Metadata.Engine;
   using VALRELIO.Runtime.Metadata.Engine.Serialization;
   using VALRELIO.Runtime.Metadata.Model.Event;
-  using VALRELIO.Runtime.Metadata.Model.Interaction;
   using VALRELIO.Runtime.Metadata.Model.Service;
   using VALRELIO.Runtime.Metadata.Utils;
   using VALRELIO.Runtime.Metadata.Validation.Validators;

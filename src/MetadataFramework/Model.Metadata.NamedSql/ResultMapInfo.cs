@@ -2,8 +2,6 @@ using VALRELIO.Runtime.Metadata.Validation.Validators.NamedSql;
 using VALRELIO.Runtime.Validation.Validators;
 using VALRELIO.Runtime.Metadata.Model.Entity;
 using VALRELIO.Runtime.Metadata.Engine.Serialization;
-using VALRELIO.Runtime.Metadata.Model.Builder;
-using VALRELIO.Runtime.Metadata.Schema;
 using VALRELIO.Runtime.Metadata.Utils;
 using VALRELIO.Runtime.Metadata.Validation.Validators.Entity;
 

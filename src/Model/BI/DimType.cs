@@ -18,5 +18,7 @@ namespace VALRELIO.Runtime.Metadata.Model.BI
         /// </summary>
         Table,
 
+        DataFirst,
+
     }
 }

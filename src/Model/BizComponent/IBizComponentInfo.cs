@@ -1,7 +1,6 @@
 using VALRELIO.Runtime.Metadata.Model.BizDim;
 using VALRELIO.Runtime.Metadata.Model.UI;
 using VALRELIO.Runtime.Metadata.Model.Event;
-using VALRELIO.Runtime.Metadata.Model.Authorization;
 
 namespace VALRELIO.Runtime.Metadata.Model.BizComponent
 {

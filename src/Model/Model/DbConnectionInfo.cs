@@ -15,6 +15,10 @@ namespace VALRELIO.Runtime.Metadata.Model
     public enum BasicDataType
     {
         /// <summary>
+        /// 未设置
+        /// </summary>
+        None = 0,
+        /// <summary>
         /// 逻辑
         /// </summary>
         Boolean = 1,

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using VALRELIO.Runtime.Core;
-using VALRELIO.Runtime.Metadata.Core;
 using VALRELIO.Runtime.Metadata.Utils;
 
 namespace VALRELIO.Runtime.Metadata.Model {

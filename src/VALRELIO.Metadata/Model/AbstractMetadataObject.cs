@@ -59,7 +59,7 @@ namespace VALRELIO.Runtime.Metadata.Model
         [IdentificationStringValidator]
         [NotNullOrEmptyValidator]
         [MetadataNameValidator(50)]
-        public String Name
+        public virtual String Name
         {
             get
             {

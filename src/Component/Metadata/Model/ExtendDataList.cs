@@ -131,35 +131,4 @@ namespace VALRELIO.Runtime.Metadata.Model
             return b;
         }
     }
-
-    [XmlRoot("item")]
-    public class ExtendDataItem : AbstractMetadataObject, ICloneable,IExtendDataItem
-    {
-        /// <summary>
-        /// 扩展属性名
-        /// </summary>
-        public override string Name
-        {
-            get { return Key; }
-            set { Key = value; }
-        }
-
-        public string Key { get; set; }
-
-        public string Value { get; set; }
-
-        object ICloneable.Clone()
-        {
-            return new ExtendDataItem()
-            {
-                Key = Key,
-                Value = Value
-            } ;
-        }
-
-        public new ExtendDataItem Clone()
-        {
-            return (ExtendDataItem)((ICloneable)this).Clone();
-        }
-    }
 }

@@ -3,8 +3,6 @@ using System.Linq;
 using System.Text;
 using VALRELIO.Runtime.Metadata.Model;
 using VALRELIO.Runtime.Common.Logging;
-using VALRELIO.Runtime.Metadata.CodeGen.CodeHelpers.Utility;
-using VALRELIO.Runtime.Common.Localization;
 using VALRELIO.Runtime.Metadata;
 
 namespace VALRELIO.Runtime.Metadata.CodeGen.CodeHelpers

@@ -1,7 +1,6 @@
 using System;
 using VALRELIO.Runtime.Metadata.Listener;
 using VALRELIO.Runtime.Metadata.Engine.Serialization;
-using VALRELIO.Runtime.Mapping;
 using VALRELIO.Runtime.Metadata.Engine;
 
 namespace VALRELIO.Runtime.Metadata.Model.BizForm

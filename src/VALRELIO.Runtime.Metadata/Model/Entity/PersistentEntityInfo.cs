@@ -26,7 +26,7 @@ namespace VALRELIO.Runtime.Metadata.Model.Entity
 	/// </summary>
 	[XStreamAlias("persistentEntity")]
 	[RootMetadataObject("persistentEntity", RootObjectType.Entity)]
-	public class PersistentEntityInfo : EntityInfo, IPersistentEntityInfo
+	public class PersistentEntityInfo : EntityInfo, IPersistentEntityInfo, IServiceDescriptor
 	{
 		private readonly MetadataList<IEventInfo> events;
 		private readonly MetadataList<IOperationInfo> operations;

@@ -20,7 +20,7 @@ namespace VALRELIO.Runtime.Metadata.Model.Entity
 	/// 持续属性元数据信息.
 	/// </summary>
 	[XStreamAlias("persistentProperty")]
-	public class PersistentPropertyInfo : PropertyInfo, IPersistentPropertyInfo
+	public class PersistentPropertyInfo : PropertyInfo, IPersistentPropertyInfo, IColumnMappingPropertyDescriptor
 	{
 		[Obsolete]
 		private string formulaValue;

@@ -3,7 +3,6 @@ using VALRELIO.Runtime.Metadata.Engine.Serialization;
 using VALRELIO.Runtime.Metadata.Listener;
 using VALRELIO.Runtime.Metadata.Utils;
 using VALRELIO.Runtime.Metadata.Validation.Validators.Table;
-using VALRELIO.Runtime.Metadata.Model.Core;
 namespace VALRELIO.Runtime.Metadata.Model.Table
 {
     [XStreamAlias("columnMap")]

@@ -1,5 +1,4 @@
 using System;
-using VALRELIO.Runtime.Metadata.Model.Core;
 using VALRELIO.Runtime.Metadata.Engine;
 using VALRELIO.Runtime.Metadata.Engine.Serialization;
 using VALRELIO.Runtime.Metadata.Listener;

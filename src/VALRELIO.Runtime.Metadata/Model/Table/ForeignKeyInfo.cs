@@ -7,7 +7,6 @@ using VALRELIO.Runtime.Metadata.Validation.Validators;
 using VALRELIO.Runtime.Metadata.Validation.Validators.Entity;
 using VALRELIO.Runtime.Metadata.Validation.Validators.Table;
 using VALRELIO.Runtime.Validation.Validators;
-using VALRELIO.Runtime.Metadata.Model.Core;
 
 namespace VALRELIO.Runtime.Metadata.Model.Table
 {

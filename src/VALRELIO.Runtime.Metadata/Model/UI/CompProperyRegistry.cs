@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using VALRELIO.Runtime.Metadata.Model.UI.GridView;
 using VALRELIO.Runtime.Metadata.Model.UI.TabView;
 
 namespace VALRELIO.Runtime.Metadata.Model.UI

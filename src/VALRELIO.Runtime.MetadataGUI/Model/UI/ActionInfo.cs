@@ -2,7 +2,6 @@ using System;
 using VALRELIO.Runtime.Metadata.Engine.Serialization;
 using VALRELIO.Runtime.Metadata.Listener;
 using VALRELIO.Runtime.Metadata.Utils;
-using VALRELIO.Runtime.Metadata.Model.Core;
 
 namespace VALRELIO.Runtime.Metadata.Model.UI
 {

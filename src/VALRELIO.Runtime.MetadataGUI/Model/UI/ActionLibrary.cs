@@ -1,6 +1,5 @@
 using VALRELIO.Runtime.Metadata.Engine.Serialization;
 using VALRELIO.Runtime.Metadata.Utils;
-using VALRELIO.Runtime.Metadata.Model.Core;
 
 namespace VALRELIO.Runtime.Metadata.Model.UI
 {

@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using VALRELIO.Runtime.Metadata.Utils;
 using System.Reflection;
-using VALRELIO.Runtime.Eventing;
 using XStream.Core;
 using VALRELIO.Runtime.MetadataEngine.Engine.Serialization;
 using VALRELIO.Runtime.Metadata.Engine.Serialization;
 using VALRELIO.Runtime.Metadata.Common;
 using VALRELIO.Runtime.Common;
 using VALRELIO.Runtime.Metadata.Model.DiffProcessor;
-using VALRELIO.Runtime.Serialization;
 using VALRELIO.Runtime.Metadata.ModelTree;
 
 namespace VALRELIO.Runtime.Metadata

@@ -3,7 +3,6 @@ using System.Xml;
 using VALRELIO.Runtime.MetadataEngine.Engine.Serialization;
 using VALRELIO.Runtime.Metadata.Model;
 using VALRELIO.Runtime.Metadata.Common;
-using VALRELIO.Runtime.Metadata.Model.Pages;
 using System.Windows.Forms;
 using VALRELIO.Runtime.Metadata.Model.InheritedProcessor;
 using VALRELIO.Runtime.Metadata.Engine;

@@ -9,7 +9,6 @@ namespace VALRELIO.Runtime.Metadata.Validation.Validators.BizForm
     using VALRELIO.Runtime.Metadata.Model.BizForm;
     using VALRELIO.Runtime.Metadata.Model.Entity;
     using VALRELIO.Runtime.Metadata.Model.BizDim;
-    using VALRELIO.Runtime.Metadata.Model.Physical;
 
     /// <summary>
     /// 业务实体的属性验证器

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using const_tls = VALRELIO.Runtime.Metadata.Resources.MetadataObjectsResources;
 using const_tls2 = VALRELIO.Runtime.Metadata.Validation.ValidatorUtils.ValidatorsResources;
 using VALRELIO.Runtime.Validation;
 using VALRELIO.Runtime.Validation.Validators;

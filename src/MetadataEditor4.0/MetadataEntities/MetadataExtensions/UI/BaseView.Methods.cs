@@ -1,9 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using VALRELIO.Runtime.Core;
-using VALRELIO.Runtime.Metadata.Exception;
-using VALRELIO.Runtime.Metadata.Model.UI.DataContent;
-using VALRELIO.Runtime.Metadata.Serializer;
 using VALRELIO.Runtime.Metadata.Utils;
 using VALRELIO.Runtime.Metadata.Model.UI.DataContext;
 

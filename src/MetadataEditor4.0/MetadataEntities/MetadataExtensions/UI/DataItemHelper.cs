@@ -6,10 +6,7 @@ using System.Linq.Expressions;
 using VALRELIO.Runtime.Core;
 using VALRELIO.Runtime.Metadata.Engine;
 using VALRELIO.Runtime.Metadata.Model.Entity;
-using VALRELIO.Runtime.Metadata.Model.OQL;
-using VALRELIO.Runtime.Metadata.Model.UI.DataContent;
 using VALRELIO.Runtime.Metadata.Utils;
-using VALRELIO.Runtime.Metadata.Serializer;
 
 namespace VALRELIO.Runtime.Metadata.Model.UI
 {

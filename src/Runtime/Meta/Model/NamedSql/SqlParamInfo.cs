@@ -26,14 +26,14 @@ namespace VALRELIO.Runtime.Metadata.Model.NamedSql
                 {
                     DataType oldValue = this.ParamDataType;
                     this.dataType = value;
-                    this.OnOwnerAwareFieldChanged<DataType>(oldValue, value, "dataType");
+                    this.OnOwnerAwareFieldChanged(oldValue, value, "dataType");
                     this.OnPropertyChanged("DataType", oldValue, value);
                 }
                 else
                 {
                     DataType oldValue = this.ParamDataType;
                     this.dataType = value;
-                    this.OnOwnerAwareFieldChanged<DataType>(oldValue, value, "dataType");
+                    this.OnOwnerAwareFieldChanged(oldValue, value, "dataType");
                 }
             }
         }

@@ -9,7 +9,7 @@ namespace VALRELIO.Runtime.Metadata.Model.Service
     /// </summary>
     [XStreamAlias("service")]
     [RootMetadataObject("service", RootObjectType.Service)]
-    public class ServiceInfo : AbstractRootMetadataObject, IServiceInfo
+    public class ServiceInfo : AbstractRootMetadataObject, IServiceInfo, IServiceDescriptor
     {
         
         private MetadataList<IOperationInfo> operations;

@@ -1,10 +1,7 @@
 using System;
 using VALRELIO.Runtime.Common;
-using VALRELIO.Runtime.Common.Diagnostics;
 using VALRELIO.Runtime.Metadata.Mapping;
 using VALRELIO.Runtime.Metadata.Model.InheritedProcessor;
-using VALRELIO.Runtime.Metadata.Utility;
-using VALRELIO.Runtime.Metadata.Exceptions;
 namespace VALRELIO.Runtime.Metadata.Model.Entity
 {
     public interface IEntityInfo : IRootMetadataObject, IMetadataObject, IOwnerAware, IInheritSupport, IMetadataEngineAware

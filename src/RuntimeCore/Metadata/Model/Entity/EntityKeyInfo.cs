@@ -1,6 +1,5 @@
 using VALRELIO.Runtime.Metadata.Mapping;
 using VALRELIO.Runtime.Metadata.Model.InheritedProcessor;
-using VALRELIO.Runtime.Metadata.Utility;
 namespace VALRELIO.Runtime.Metadata.Model.Entity
 {
     public enum GenerateType

@@ -1,4 +1,3 @@
-using VALRELIO.Runtime.Common.Diagnostics;
 namespace VALRELIO.Runtime.Metadata.Model.Entity
 {
     public interface ILinkPropertyInfo : IPropertyInfo, IMetadataObject, IOwnerAware, IInheritSupport

@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using VALRELIO.Runtime.Common;
-using VALRELIO.Runtime.Common.Diagnostics;
-using VALRELIO.Runtime.Metadata.Exceptions;
 using VALRELIO.Runtime.Metadata.Mapping;
 using VALRELIO.Runtime.Metadata.Model.Entity.Rules;
 using VALRELIO.Runtime.Metadata.Model.Event;
 using VALRELIO.Runtime.Metadata.Model.InheritedProcessor;
 using VALRELIO.Runtime.Metadata.Model.Service;
 using VALRELIO.Runtime.Metadata.Model.Table;
-using VALRELIO.Runtime.Metadata.Utility;
 namespace VALRELIO.Runtime.Metadata.Model.Entity
 {
     public interface IPersistentEntityInfo : IEntityInfo, IRootMetadataObject, IMetadataObject, IOwnerAware, IInheritSupport, IMetadataEngineAware

@@ -1,12 +1,10 @@
 using System;
-using VALRELIO.Runtime.Common.Diagnostics;
 using VALRELIO.Runtime.Metadata.Mapping;
 using VALRELIO.Runtime.Metadata.Model.Entity.Rules;
 using VALRELIO.Runtime.Metadata.Model.Table;
-using VALRELIO.Runtime.Metadata.Utility;
 namespace VALRELIO.Runtime.Metadata.Model.Entity
 {
-    public interface IPersistentPropertyInfo : IPropertyInfo, IMetadataObject, IOwnerAware, IInheritSupport
+    public interface IPersistentPropertyInfo : IPropertyInfo, IMetadataObject, IOwnerAware, IInheritSupport, IPropertyExpression
     {
         string ColumnName
         {

@@ -1,5 +1,4 @@
 using VALRELIO.Runtime.Metadata.Model.InheritedProcessor;
-using VALRELIO.Runtime.Metadata.Utility;
 namespace VALRELIO.Runtime.Metadata.Model.Entity
 {
     public interface IPropertyInfo : IMetadataObject, IOwnerAware, IInheritSupport

@@ -1,15 +1,14 @@
 using VALRELIO.Runtime.Common;
-using VALRELIO.Runtime.Common.Diagnostics;
 using VALRELIO.Runtime.Metadata.Mapping;
 using VALRELIO.Runtime.Metadata.Model.InheritedProcessor;
-using VALRELIO.Runtime.Metadata.Utility;
 namespace VALRELIO.Runtime.Metadata.Model.Entity
 {
     public enum RelationType
     {
         OneToOne,
         OneToMany,
-        ManyToOne
+        ManyToOne,
+        Embedded
     }
     public interface IRelationInfo : IRootMetadataObject, IMetadataObject, IOwnerAware, IInheritSupport, IMetadataEngineAware
     {

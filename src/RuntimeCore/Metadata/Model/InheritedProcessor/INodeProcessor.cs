@@ -1,6 +1,4 @@
 using System.Xml;
-using VALRELIO.Runtime.Metadata.Exceptions;
-using VALRELIO.Runtime.Metadata.Mapping.Attributes;
 using VALRELIO.Runtime.Metadata.Model.Entity;
 using VALRELIO.Runtime.Metadata.Model.Enums;
 namespace VALRELIO.Runtime.Metadata.Model.InheritedProcessor
@@ -17,6 +15,7 @@ namespace VALRELIO.Runtime.Metadata.Model.InheritedProcessor
     {
         NODE,
         LIST,
-        CUSTOM
+        CUSTOM,
+        LISTATTRIBE = NODE
     }
 }

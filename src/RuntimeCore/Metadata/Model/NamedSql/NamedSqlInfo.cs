@@ -1,7 +1,6 @@
 using VALRELIO.Runtime.Metadata.Mapping;
 using VALRELIO.Runtime.Metadata.Model.InheritedProcessor;
 using VALRELIO.Runtime.Metadata.Model.Table;
-using VALRELIO.Runtime.Metadata.Utility;
 namespace VALRELIO.Runtime.Metadata.Model.NamedSql
 {
     public interface INamedSqlInfo : IRootMetadataObject, IMetadataObject, IOwnerAware, IInheritSupport, IMetadataEngineAware

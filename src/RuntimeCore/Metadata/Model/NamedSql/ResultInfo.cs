@@ -1,9 +1,9 @@
 using System;
-using VALRELIO.Runtime.Common.Diagnostics;
 namespace VALRELIO.Runtime.Metadata.Model.NamedSql
 {
     public enum SimpleDataType
     {
+        None = 0,
         Boolean = 1,
         Char,
         DateTime,

@@ -1,6 +1,4 @@
 using System.Xml.Serialization;
-using VALRELIO.Runtime.Common.Diagnostics;
-using VALRELIO.Runtime.Metadata.Utility;
 namespace VALRELIO.Runtime.Metadata.Model.NamedSql
 {
     public enum DirectionType

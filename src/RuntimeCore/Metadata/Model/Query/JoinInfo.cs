@@ -1,7 +1,6 @@
 using VALRELIO.Runtime.Metadata.Mapping;
 using VALRELIO.Runtime.Metadata.Model.Entity;
 using VALRELIO.Runtime.Metadata.Model.InheritedProcessor;
-using VALRELIO.Runtime.Metadata.Model.State;
 namespace VALRELIO.Runtime.Metadata.Model.Query
 {
     public interface IJoinCondition : IMetadataObject, IOwnerAware, IInheritSupport

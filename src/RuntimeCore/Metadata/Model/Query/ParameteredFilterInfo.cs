@@ -1,4 +1,3 @@
-using VALRELIO.Runtime.Common.Diagnostics;
 namespace VALRELIO.Runtime.Metadata.Model.Query
 {
     public interface IParameteredFilterInfo : IFilterInfo, IMetadataObject, IOwnerAware, IInheritSupport

@@ -1,5 +1,3 @@
-using VALRELIO.Runtime.Common.Diagnostics;
-using VALRELIO.Runtime.Metadata.Exceptions;
 using VALRELIO.Runtime.Metadata.Mapping;
 using VALRELIO.Runtime.Metadata.Model.Entity;
 using VALRELIO.Runtime.Metadata.Model.InheritedProcessor;

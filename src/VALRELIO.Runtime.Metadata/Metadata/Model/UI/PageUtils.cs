@@ -1,7 +1,5 @@
 using System;
-using VALRELIO.Runtime.DataService.DataSet;
 using VALRELIO.Runtime.Metadata.Engine;
-using VALRELIO.Runtime.Metadata.Repository;
 using System.IO;
 using VALRELIO.Runtime.Metadata.Model.UI;
 using VALRELIO.Runtime.Metadata;

@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using VALRELIO.Runtime.Metadata.Validation.Validators;
 using VALRELIO.Runtime.Metadata.Validation.Validators.Entity;
-using VALRELIO.Runtime.Metadata.Trace;
 
 namespace VALRELIO.Runtime.Metadata.Model.Entity
 {

@@ -11,7 +11,7 @@ namespace VALRELIO.Runtime.Metadata.Model.Entity
 {
 	[XStreamAlias("linkProperty")]
     [LinkPropertyAbstractRelationConstainAbstractEntityValidator]
-    public class LinkPropertyInfo : PropertyInfo, ILinkPropertyInfo
+    public class LinkPropertyInfo : PropertyInfo, ILinkPropertyInfo, IColumnMappingPropertyDescriptor
 	{
         [PropertyNameExistValidator, IdentificationStringCSKeywordValidator, PropertyNameNhibernateKeywordValidator, NotNullOrEmptyValidator, IdentificationStringValidator]
         public new string Name

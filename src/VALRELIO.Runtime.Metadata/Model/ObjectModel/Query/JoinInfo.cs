@@ -4,7 +4,6 @@ using VALRELIO.Runtime.Metadata.Engine.Serialization;
 using VALRELIO.Runtime.Metadata.Validation.Validators.Query;
 using VALRELIO.Runtime.Metadata.Validation.Validators.Table;
 using VALRELIO.Runtime.Metadata.Validation.Validators.Entity;
-using VALRELIO.Runtime.Metadata.Trace;
 
 namespace VALRELIO.Runtime.Metadata.Model.Query
 {

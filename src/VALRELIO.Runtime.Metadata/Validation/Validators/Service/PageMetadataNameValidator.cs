@@ -10,7 +10,6 @@ using VALRELIO.Runtime.Metadata.Model.UI.TabView;
 using VALRELIO.Runtime.Metadata.Model.UI.TreeView;
 using VALRELIO.Runtime.Metadata.Model.UI.TreeGridView;
 using VALRELIO.Runtime.Metadata.Utils;
-using VALRELIO.Runtime.Metadata.Validation.Resource;
 using VALRELIO.Runtime.Metadata.Validation.ValidatorUtils;
 
 namespace VALRELIO.Runtime.Metadata.Validation.Validators.Service

@@ -1,8 +1,6 @@
-using VALRELIO.Runtime.Core.Extend;
 using VALRELIO.Runtime.Metadata.Listener;
 using VALRELIO.Runtime.Metadata.Model.UI.EntityView;
 using VALRELIO.Runtime.Metadata.Model.UI.TabView;
-using VALRELIO.Runtime.Metadata.Model.UI.ToolbarView;
 using VALRELIO.Runtime.Metadata.Model.UI.WindowView;
 using System;
 namespace VALRELIO.Runtime.Metadata.Model.BizForm

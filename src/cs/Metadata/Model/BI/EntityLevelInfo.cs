@@ -1,13 +1,11 @@
 using VALRELIO.Runtime.Validation;
 using VALRELIO.Runtime.Validation.Validators;
 using VALRELIO.Runtime.Metadata.Engine;
-using VALRELIO.Runtime.Metadata.Engine.Expression;
 using VALRELIO.Runtime.Metadata.Engine.Serialization;
 using VALRELIO.Runtime.Metadata.Utils;
 using VALRELIO.Runtime.Metadata.Validation.Validators;
 using VALRELIO.Runtime.Metadata.Validation.Validators.BI;
 using VALRELIO.Runtime.Metadata.Model.Entity;
-using VALRELIO.Runtime.Metadata.Model.Overall;
 
 namespace VALRELIO.Runtime.Metadata.Model.BI {
     /// <summary>

@@ -3,7 +3,6 @@ using System.Linq;
 using VALRELIO.Runtime.Validation;
 using VALRELIO.Runtime.Validation.Validators;
 using VALRELIO.Runtime.Metadata.Engine;
-using VALRELIO.Runtime.Metadata.Engine.Expression;
 using VALRELIO.Runtime.Metadata.Engine.Serialization;
 using VALRELIO.Runtime.Metadata.Utils;
 using VALRELIO.Runtime.Metadata.Validation.Validators;

@@ -1,7 +1,6 @@
 using VALRELIO.Runtime.Validation;
 using VALRELIO.Runtime.Validation.Validators;
 using VALRELIO.Runtime.Metadata.Engine;
-using VALRELIO.Runtime.Metadata.Engine.Expression;
 using VALRELIO.Runtime.Metadata.Engine.Serialization;
 using VALRELIO.Runtime.Metadata.Utils;
 using VALRELIO.Runtime.Metadata.Validation.Validators;
@@ -11,7 +10,6 @@ using Model = VALRELIO.Runtime.Metadata.Model;
 using Model_Entity = VALRELIO.Runtime.Metadata.Model.Entity;
 using VALRELIO.Runtime.Metadata.Model;
 using VALRELIO.Runtime.Metadata.Model.Entity;
-using VALRELIO.Runtime.Metadata.Model.Overall;
 
 namespace VALRELIO.Runtime.Metadata.Model.BI {
     /// <summary>
@@ -40,7 +38,7 @@ namespace VALRELIO.Runtime.Metadata.Model.BI {
         /// 数据类型(根据设计实体类的映射属性的操作获取)。
         /// </summary>
         [XStreamOmitField]
-        private Model_Entity.BasicDataType dataType = default(Model_Entity.BasicDataType);
+        private BasicDataType dataType = default(BasicDataType);
 
         /// <summary>
         /// 映射设计实体类。
@@ -213,12 +211,12 @@ namespace VALRELIO.Runtime.Metadata.Model.BI {
         /// <summary>
         /// 获取数据类型(根据设计实体类的映射属性的操作获取)。
         /// </summary>
-        public Model_Entity.BasicDataType DataType {
+        public BasicDataType DataType {
             get {
                 if (Property != null) {
                     return this.Property.DataType.BasicType;
                 } else {
-                    return Model_Entity.BasicDataType.None;
+                    return BasicDataType.None;
                 }
             }
         }

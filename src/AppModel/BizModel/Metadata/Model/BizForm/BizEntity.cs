@@ -1,5 +1,4 @@
 using VALRELIO.Runtime.Metadata.Mapping;
-using VALRELIO.Runtime.Metadata.Utility;
 namespace VALRELIO.Runtime.Metadata.Model.BizForm
 {
     public interface IBizEntityInfo : IOwnerAware

@@ -1,6 +1,5 @@
 using VALRELIO.Runtime.Metadata.Mapping;
 using VALRELIO.Runtime.Metadata.Model.UI;
-using VALRELIO.Runtime.Metadata.Utility;
 namespace VALRELIO.Runtime.Metadata.Model.BizForm
 {
     public interface IBizPageBaseInfo : IOwnerAware

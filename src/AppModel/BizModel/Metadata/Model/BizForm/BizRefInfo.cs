@@ -1,7 +1,6 @@
 using VALRELIO.Runtime.Metadata.Mapping;
 using VALRELIO.Runtime.Metadata.Model.Entity;
 using VALRELIO.Runtime.Metadata.Model.UI;
-using VALRELIO.Runtime.Metadata.Utility;
 namespace VALRELIO.Runtime.Metadata.Model.BizForm
 {
     public interface IBizRefInfo : IOwnerAware

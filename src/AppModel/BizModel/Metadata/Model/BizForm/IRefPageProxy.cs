@@ -1,5 +1,4 @@
 using VALRELIO.Runtime.Metadata.Mapping;
-using VALRELIO.Runtime.Metadata.Model.UI.CommandCollection;
 namespace VALRELIO.Runtime.Metadata.Model.BizForm
 {
     enum RefPageViewType

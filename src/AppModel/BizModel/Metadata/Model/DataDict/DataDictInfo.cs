@@ -1,4 +1,3 @@
-using VALRELIO.Runtime.Metadata.Exceptions;
 using VALRELIO.Runtime.Metadata.Mapping;
 using VALRELIO.Runtime.Metadata.Model.InheritedProcessor;
 namespace VALRELIO.Runtime.Metadata.Model.DataDict

@@ -1,5 +1,4 @@
 using System.Xml;
-using VALRELIO.Runtime.Metadata.Model.Serialize;
 namespace VALRELIO.Runtime.Metadata.Model.DiffProcessor
 {
     public interface IModelDiffProcessor

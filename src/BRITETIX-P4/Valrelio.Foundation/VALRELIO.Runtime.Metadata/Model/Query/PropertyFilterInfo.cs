@@ -1,4 +1,3 @@
-using VALRELIO.Runtime.Metadata.Model.Common;
 using VALRELIO.Runtime.Metadata.Engine.Serialization;
 using VALRELIO.Runtime.Metadata.Validation.Validators.Query;
 

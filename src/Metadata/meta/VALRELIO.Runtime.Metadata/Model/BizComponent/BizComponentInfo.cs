@@ -2,8 +2,6 @@ using System.Linq;
 using VALRELIO.Runtime.Metadata.Engine;
 using VALRELIO.Runtime.Metadata.Listener;
 using VALRELIO.Runtime.Metadata.Model.BizForm;
-using VALRELIO.Runtime.Metadata.Model.Criteria;
-using VALRELIO.Runtime.Metadata.Model.DataType;
 using VALRELIO.Runtime.Metadata.Model.Diagram;
 using VALRELIO.Runtime.Metadata.Utils;
 using VALRELIO.Runtime.Metadata.Validation.Validators;
@@ -14,9 +12,6 @@ using VALRELIO.Runtime.Metadata.Validation.Validators.Entity;
 using VALRELIO.Runtime.Validation.Validators;
 using VALRELIO.Runtime.Metadata.Engine.Serialization;
 using VALRELIO.Runtime.Metadata.Model.Entity;
-using VALRELIO.Runtime.Utils;
-using VALRELIO.Runtime.Metadata.Model.DataService;
-using VALRELIO.Runtime.Metadata.Model.BizApproval;
 
 namespace VALRELIO.Runtime.Metadata.Model.BizComponent
 {

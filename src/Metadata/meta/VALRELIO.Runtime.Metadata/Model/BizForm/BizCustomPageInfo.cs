@@ -3,12 +3,8 @@ using VALRELIO.Runtime.Metadata.Model.UI;
 using VALRELIO.Runtime.Metadata.Listener;
 using VALRELIO.Runtime.Metadata.Model.BizComponent;
 using VALRELIO.Runtime.Metadata.Utils;
-using VALRELIO.Runtime.Metadata.Model.Criteria;
-using VALRELIO.Runtime.Metadata.Model.DataService;
-using VALRELIO.Runtime.Metadata.Model.DataType;
 using VALRELIO.Runtime.Metadata.Model.Entity;
 using VALRELIO.Runtime.Metadata.Model.Event;
-using VALRELIO.Runtime.Utils;
 using VALRELIO.Runtime.Metadata.Engine;
 namespace VALRELIO.Runtime.Metadata.Model.BizForm
 {

@@ -6,9 +6,6 @@ using VALRELIO.Runtime.Metadata.Engine.Serialization;
 using VALRELIO.Runtime.Metadata.Listener;
 using VALRELIO.Runtime.Metadata.Model.BizComponent;
 using VALRELIO.Runtime.Metadata.Model.BizForm;
-using VALRELIO.Runtime.Metadata.Model.Criteria;
-using VALRELIO.Runtime.Metadata.Model.DataService;
-using VALRELIO.Runtime.Metadata.Model.DataType;
 using VALRELIO.Runtime.Metadata.Model.Diagram;
 using VALRELIO.Runtime.Metadata.Utils;
 using VALRELIO.Runtime.Metadata.Validation.Validators;
@@ -20,8 +17,6 @@ using VALRELIO.Runtime.Metadata.Model.UI;
 using System.Data;
 using VALRELIO.Runtime.Metadata.Model.Entity;
 using System.Globalization;
-using VALRELIO.Runtime.Utils;
-using VALRELIO.Runtime.Metadata.Model.BizApproval;
 using VALRELIO.Runtime.Metadata.Model.Event;
 
 namespace VALRELIO.Runtime.Metadata.Model.BizForm

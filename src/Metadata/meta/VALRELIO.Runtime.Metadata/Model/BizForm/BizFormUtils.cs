@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using VALRELIO.Runtime.Metadata.Model.UI;
-using VALRELIO.Runtime.Metadata.Model.DataType;
 using VALRELIO.Runtime.Metadata.Model.BizComponent;
-using VALRELIO.Runtime.Metadata.Model.Extend;
 using VALRELIO.Runtime.Metadata.Model.Entity;
+using VALRELIO.Runtime.Metadata.Engine;
 using VALRELIO.Runtime.Metadata.Utils;
 
 namespace VALRELIO.Runtime.Metadata.Model.BizForm
@@ -189,7 +188,7 @@ namespace VALRELIO.Runtime.Metadata.Model.BizForm
         /// </summary>
         /// <param name="dataType"></param>
         /// <returns></returns>
-        public static BizDataType DataTypeToBizDataType(DataType.DataType dataType, Model.Entity.IPropertyInfo targetProperty)
+        public static BizDataType DataTypeToBizDataType(DataType dataType, Model.Entity.IPropertyInfo targetProperty)
         {
             switch (dataType.BasicType)
             {

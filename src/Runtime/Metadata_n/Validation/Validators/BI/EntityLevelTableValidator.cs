@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using VALRELIO.Runtime.Common.Utils;
 using VALRELIO.Runtime.Metadata.Model;
 using VALRELIO.Runtime.Metadata.Model.BI;
 using VALRELIO.Runtime.Metadata.Utils;

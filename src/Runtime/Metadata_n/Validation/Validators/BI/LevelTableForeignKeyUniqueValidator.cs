@@ -1,5 +1,4 @@
 using System;
-using VALRELIO.Runtime.Common.Utils;
 using VALRELIO.Runtime.Metadata.Model;
 using VALRELIO.Runtime.Metadata.Model.BI;
 using VALRELIO.Runtime.Metadata.Utils;

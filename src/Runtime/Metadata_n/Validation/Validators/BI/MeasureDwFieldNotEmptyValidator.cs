@@ -1,8 +1,8 @@
 using System;
-using VALRELIO.Runtime.Common.Utils;
 
 using VALRELIO.Runtime.Metadata.Model;
 using VALRELIO.Runtime.Metadata.Model.BI;
+using VALRELIO.Runtime.Metadata.Model.Entity;
 using VALRELIO.Runtime.Metadata.Utils;
 using VALRELIO.Runtime.Metadata.Validation.ValidatorUtils;
 using VALRELIO.Runtime.Validation;

@@ -1,4 +1,3 @@
-using VALRELIO.Runtime.Metadata.Utility;
 namespace VALRELIO.Runtime.Metadata.Model.Entity.Rules
 {
     public interface IExpressionCalculationRuleInfo : ICalculationInfo, IRuleInfo, IMetadataObject, IOwnerAware, IInheritSupport

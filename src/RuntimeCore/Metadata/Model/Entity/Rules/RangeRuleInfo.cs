@@ -4,7 +4,9 @@ namespace VALRELIO.Runtime.Metadata.Model.Entity.Rules
     {
         Include,
         Exclude,
-        Ignore
+        Ignore,
+        Inclusive = Include,
+        Exclusive = Exclude
     }
     public interface IRangeRuleInfo<T> : IConstraintRuleInfo, IRuleInfo, IMetadataObject, IOwnerAware, IInheritSupport
     {

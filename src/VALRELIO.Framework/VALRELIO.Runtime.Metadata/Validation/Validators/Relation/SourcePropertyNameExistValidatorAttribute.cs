@@ -1,6 +1,5 @@
 using System;
 using VALRELIO.Runtime.Validation;
-using VALRELIO.Runtime.Metadata.Model.Relation;
 using VALRELIO.Runtime.Metadata.Model.Entity;
 using VALRELIO.Runtime.Metadata.Validation.ValidatorUtils;
 using VALRELIO.Runtime.Validation.Validators;

@@ -8,7 +8,6 @@ using VALRELIO.Runtime.Metadata.Model.Entity;
 using VALRELIO.Runtime.Metadata.Model.UI;
 using VALRELIO.Runtime.Metadata.Model.UI.WindowView;
 using VALRELIO.Runtime.Metadata.Utils;
-using VALRELIO.Runtime.Metadata.Validation.Resource;
 using VALRELIO.Runtime.Metadata.Validation.ValidatorUtils;
 
 namespace VALRELIO.Runtime.Metadata.Validation.Validators.Query

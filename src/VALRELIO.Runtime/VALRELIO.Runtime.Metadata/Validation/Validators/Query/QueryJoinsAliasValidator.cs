@@ -4,7 +4,6 @@ using VALRELIO.Runtime.Validation;
 using VALRELIO.Runtime.Validation.Validators;
 using VALRELIO.Runtime.Metadata.Model;
 using VALRELIO.Runtime.Metadata.Model.Query;
-using VALRELIO.Runtime.Metadata.Validation.Resource;
 using VALRELIO.Runtime.Metadata.Validation.ValidatorUtils;
 
 namespace VALRELIO.Runtime.Metadata.Validation.Validators.Query

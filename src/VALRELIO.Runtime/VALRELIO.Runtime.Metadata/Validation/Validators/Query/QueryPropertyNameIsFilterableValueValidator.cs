@@ -5,9 +5,7 @@ using VALRELIO.Runtime.Metadata.Model;
 using VALRELIO.Runtime.Metadata.Model.Query;
 using VALRELIO.Runtime.Metadata.Model.UI;
 using VALRELIO.Runtime.Metadata.Model.UI.WindowView;
-using VALRELIO.Runtime.Metadata.Model.Adaption;
 using VALRELIO.Runtime.Metadata.Utils;
-using VALRELIO.Runtime.Metadata.Validation.Resource;
 using VALRELIO.Runtime.Metadata.Validation.ValidatorUtils;
 
 namespace VALRELIO.Runtime.Metadata.Validation.Validators.Query

@@ -1,5 +1,3 @@
-using VALRELIO.Runtime.Metadata.Model.Entity.Properties;
-using VALRELIO.Runtime.Metadata.Validation.Validators.EntityProperty;
 using VALRELIO.Runtime.Metadata.Validation.Validators.EntityRule;
 using VALRELIO.Runtime.Metadata.Common;
 using VALRELIO.Runtime.Metadata.Engine.Serialization;

@@ -4,10 +4,6 @@ using VALRELIO.Runtime.Metadata.Engine.Serialization;
 using VALRELIO.Runtime.Metadata.Model.BizForm;
 using VALRELIO.Runtime.Validation.Validators;
 using VALRELIO.Runtime.Metadata.Model.UI;
-using VALRELIO.Runtime.Metadata.Model.Services;
-using VALRELIO.Runtime.Metadata.Model.BizProcess;
-using VALRELIO.Runtime.Metadata.Model.Services.Impl;
-using VALRELIO.Runtime.Metadata.Model.BizProcess.Impl;
 
 namespace VALRELIO.Runtime.Metadata.Model.BizComponent
 {

@@ -1,7 +1,6 @@
 using VALRELIO.Runtime.Metadata.Model.Enums;
 using System.Xml.Serialization;
 using VALRELIO.Runtime.Metadata.Engine.Serialization;
-using VALRELIO.Runtime.Metadata.Model.BaseBean;
 
 namespace VALRELIO.Runtime.Metadata.Model.BizDim
 {
@@ -9,7 +8,7 @@ namespace VALRELIO.Runtime.Metadata.Model.BizDim
     /// 业务维度信息
     /// </summary>
     [XStreamAlias("bizDim")]
-    [VALRELIO.Runtime.Metadata.RTTI.RootMetadataObject("bizDim", RootObjectType.BusinessDimension)]
+    [RootMetadataObject("bizDim", RootObjectType.BusinessDimension)]
     public class BizDimensionInfo : AbstractRootMetadataObject, IBizDimensionInfo
     {
         public override RootObjectType ObjectType

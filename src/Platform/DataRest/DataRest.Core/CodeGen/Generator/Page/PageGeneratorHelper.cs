@@ -11,21 +11,17 @@ using System.Windows.Forms;
 using VALRELIO.Runtime.Core;
 
 using VALRELIO.Runtime.Metadata;
-using VALRELIO.Runtime.Metadata.Attributes;
 using VALRELIO.Runtime.Metadata.CodeGen;
-using VALRELIO.Runtime.Metadata.Core;
 using VALRELIO.Runtime.Metadata.Model;
 using VALRELIO.Runtime.Metadata.Model.UI;
 using VALRELIO.Runtime.Metadata.Model.UI.Rules;
 using VALRELIO.Runtime.Metadata.Model.UI.TabView;
 using VALRELIO.Runtime.Metadata.Model.UI.WindowView;
-using VALRELIO.Runtime.Metadata.Model.UI.WorkBench;
 using VALRELIO.Runtime.Common;
 using VALRELIO.Runtime.Metadata.Utils;
 
 using NVelocity.App;
 using NVelocity.Context;
-using VALRELIO.Runtime.Core.ClientRouter;
 
 
 namespace VALRELIO.Runtime.Metadata.CodeGen.Generator

@@ -5,7 +5,6 @@ using System.Linq;
 using VALRELIO.Runtime.Core;
 using VALRELIO.Runtime.Metadata.Listener;
 using VALRELIO.Runtime.Metadata.Model.Entity;
-using VALRELIO.Runtime.Metadata.Model.Common;
 
 namespace VALRELIO.Runtime.Metadata.Model.Query
 {

@@ -1,7 +1,6 @@
 using System;
 using VALRELIO.Runtime.Validation;
 using VALRELIO.Runtime.Validation.Validators;
-using const_tls = VALRELIO.Runtime.Metadata.Resources.MetadataObjectsResources;
 using const_tls2 = VALRELIO.Runtime.Metadata.Validation.ValidatorUtils.ValidatorsResources;
 using VALRELIO.Runtime.Metadata.Model;
 using VALRELIO.Runtime.Metadata.Model.Entity;

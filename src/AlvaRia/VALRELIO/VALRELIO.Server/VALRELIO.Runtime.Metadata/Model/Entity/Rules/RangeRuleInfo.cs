@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Text;
-using VALRELIO.Runtime.Metadata.Symbol;
 using VALRELIO.Runtime.Metadata.Validation.Validators.EntityRule;
 
 namespace VALRELIO.Runtime.Metadata.Model.Entity.Rules

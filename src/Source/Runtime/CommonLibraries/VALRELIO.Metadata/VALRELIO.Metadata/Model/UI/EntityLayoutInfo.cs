@@ -4,7 +4,7 @@ namespace VALRELIO.Runtime.Metadata.Model.UI
 {
     public class EntityLayoutInfo : ValueChangeNotifier
     {
-        private LayoutStyle layoutStyle=LayoutStyle.HorizontalLayout;
+        private LayoutStyle layoutStyle=LayoutStyle.HorizontalFlow;
         private int rowCount = 1;
         private int colCount = 3;
         private string colWidths = "[300,300,300]";

@@ -1,6 +1,5 @@
 using VALRELIO.Runtime.Metadata.Engine.Serialization;
 using VALRELIO.Runtime.Metadata.Model.UI;
-using VALRELIO.Runtime.Metadata.Model.UI.Contants;
 using VALRELIO.Runtime.Metadata.Utils;
 
 namespace VALRELIO.Runtime.Metadata.Model.UI

@@ -5,7 +5,6 @@ using System.Linq;
 using VALRELIO.Runtime.Metadata.Utils;
 using VALRELIO.Runtime.Metadata.Model.UI.Rules;
 using VALRELIO.Runtime.Metadata.Engine.Serialization;
-using VALRELIO.Runtime.Metadata.Model.UI.Contants;
 using VALRELIO.Runtime.Metadata.Validation.Validators.Service;
 namespace VALRELIO.Runtime.Metadata.Model.UI
 {

@@ -1,7 +1,6 @@
 using System.Linq;
 using VALRELIO.Runtime.Metadata.Engine.Serialization;
 using VALRELIO.Runtime.Metadata.Model.UI;
-using VALRELIO.Runtime.Metadata.Model.UI.Contants;
 using VALRELIO.Runtime.Metadata.Utils;
 using System;
 

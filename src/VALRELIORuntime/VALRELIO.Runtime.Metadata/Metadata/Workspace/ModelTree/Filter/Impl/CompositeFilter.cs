@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using VALRELIO.Runtime.Metadata.Model.Entity.Properties;
 using VALRELIO.Runtime.Metadata.Model;
 using VALRELIO.Runtime.Metadata.Utils;
 

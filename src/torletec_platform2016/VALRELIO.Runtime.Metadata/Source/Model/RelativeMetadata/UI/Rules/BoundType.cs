@@ -4,6 +4,8 @@ namespace VALRELIO.Runtime.Metadata.Model.UI.Rules
     {
         Include,
         Exclude,
-        Ignore
+        Ignore,
+        Inclusive = Include,
+        Exclusive = Exclude
     }
 }

@@ -3,8 +3,6 @@ using VALRELIO.Runtime.Common;
 using VALRELIO.Runtime.Core.Transactions;
 using VALRELIO.Runtime.Metadata.Model;
 using VALRELIO.Runtime.Metadata.Model.BizComponent;
-using VALRELIO.Runtime.Metadata.Model.BizEntity;
-using VALRELIO.Runtime.Metadata.Model.Portal;
 using VALRELIO.Runtime.Ioc;
 
 namespace VALRELIO.Runtime.Metadata.Engine.DynamicBizComponent

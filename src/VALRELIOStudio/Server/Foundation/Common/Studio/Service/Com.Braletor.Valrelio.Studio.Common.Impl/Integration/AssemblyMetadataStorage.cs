@@ -1,15 +1,12 @@
 using System.IO;
 using System.Collections.Generic;
 using System.Linq;
-using VALRELIO.Runtime.Common.ExceptionHandling;
 using VALRELIO.Runtime.Metadata.Engine;
 using VALRELIO.Runtime.Metadata.Engine.Serialization;
 using VALRELIO.Runtime.Metadata.Engine.Storages;
 using VALRELIO.Runtime.Metadata.Model;
 using System;
 using System.Reflection;
-using VALRELIO.Runtime.Common.Errors;
-using VALRELIO.Runtime.Metadata.ModelTree.Errors;
 
 namespace VALRELIO.Runtime.Metadata.ModelTree.InternalTool
 {

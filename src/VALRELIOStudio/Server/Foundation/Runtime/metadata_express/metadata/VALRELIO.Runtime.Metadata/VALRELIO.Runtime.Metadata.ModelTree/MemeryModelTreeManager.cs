@@ -7,9 +7,6 @@ using VALRELIO.Runtime.Metadata.ModelTree.Element;
 using VALRELIO.Runtime.Metadata.ModelTree.Serializer;
 using VALRELIO.Runtime.Metadata.Engine;
 
-using VALRELIO.Runtime.Metadata.ModelTree.Errors;
-using VALRELIO.Runtime.Common.ExceptionHandling;
-using VALRELIO.Runtime.Common.Errors;
 
 namespace VALRELIO.Runtime.Metadata.ModelTree.Impl
 {

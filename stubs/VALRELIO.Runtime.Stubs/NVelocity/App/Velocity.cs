@@ -1,0 +1,49 @@
+// Stand-in for the third-party NVelocity template engine, which no registry serves.
+using System.IO;
+using NVelocity.Context;
+
+namespace NVelocity.App
+{
+    /// <summary>
+    /// The process-wide engine: the static form of VelocityEngine (see there for the properties it honours).
+    /// </summary>
+    public static class Velocity
+    {
+        private static readonly VelocityEngine engine = new VelocityEngine();
+
+        public static void SetProperty(string key, object value)
+        {
+            engine.SetProperty(key, value);
+        }
+
+        public static void AddProperty(string key, object value)
+        {
+            engine.AddProperty(key, value);
+        }
+
+        public static object GetProperty(string key)
+        {
+            return engine.GetProperty(key);
+        }
+
+        public static void Init()
+        {
+            engine.Init();
+        }
+
+        public static Template GetTemplate(string name)
+        {
+            return engine.GetTemplate(name);
+        }
+
+        public static Template GetTemplate(string name, string encoding)
+        {
+            return engine.GetTemplate(name, encoding);
+        }
+
+        public static bool Evaluate(IContext context, TextWriter writer, string logTag, string inString)
+        {
+            return engine.Evaluate(context, writer, logTag, inString);
+        }
+    }
+}

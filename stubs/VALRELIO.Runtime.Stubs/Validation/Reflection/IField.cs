@@ -1,0 +1,15 @@
+// Stand-in for the VALRELIO validation framework (VALRELIO.Runtime.Validation.Reflection), which no registry serves.
+namespace VALRELIO.Runtime.Validation.Reflection
+{
+    /// <summary>
+    /// A field of an <see cref="AbstractType"/>.
+    /// </summary>
+    public interface IField
+    {
+        string Name { get; }
+
+        bool IsValid { get; }
+
+        object Native { get; }
+    }
+}
