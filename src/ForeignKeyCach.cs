@@ -63,7 +63,6 @@ namespace VALRELIO.Runtime.Metadata.MetadataCach
                                 if (tableName == entityInfo.TableName && entityInfo.IsAbstracted == false)
                                 {
                                     selfEntity = root as IPersistentEntityInfo;
-                                    return;
                                 }
                                 if (mastTableName == entityInfo.TableName && entityInfo.IsAbstracted == false)
                                 {

@@ -111,6 +111,7 @@ namespace VALRELIO.Runtime.Metadata.Engine.Containers
                 return;
             }
             _rootObjectPairs.Add(pair.FullName, pair);
+            this.SetEngineIfEngineAware(this.Engine, pair.MetadataObject);
             IList<IRootMetadataObject> rootObjects;
             this.ObjectsByType.TryGetValue(pair.ObjectType, out rootObjects);
             if (rootObjects == null)

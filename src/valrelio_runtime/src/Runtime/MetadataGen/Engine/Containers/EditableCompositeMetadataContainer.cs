@@ -75,32 +75,32 @@ namespace VALRELIO.Runtime.Metadata.Engine.Containers
         /// <summary>
         /// 添加元数据成功时候引发
         /// </summary>
-        public event MetadataAddedHandler MetadataAdded;
+        public event MetadataAddedHandler MetadataAdded { add { this.BaseContainer.MetadataAdded += value; } remove { this.BaseContainer.MetadataAdded -= value; } }
 
         /// <summary>
         /// 移除元数据成功的时候
         /// </summary>
-        public event MetadataRemovedHandler MetadataRemoved;
+        public event MetadataRemovedHandler MetadataRemoved { add { this.BaseContainer.MetadataRemoved += value; } remove { this.BaseContainer.MetadataRemoved -= value; } }
 
         /// <summary>
         /// 保存元数据成功时候引发
         /// </summary>
-        public event MetadataSavedHandler MetadataSaved;
+        public event MetadataSavedHandler MetadataSaved { add { this.BaseContainer.MetadataSaved += value; } remove { this.BaseContainer.MetadataSaved -= value; } }
 
         /// <summary>
         ///  加载元数据成功时候引发
         /// </summary>
-        public event MetadataAddedHandler MetadataLoaded;
+        public event MetadataAddedHandler MetadataLoaded { add { this.BaseContainer.MetadataLoaded += value; } remove { this.BaseContainer.MetadataLoaded -= value; } }
 
         /// <summary>
         /// 刷新元数据成功时候引发
         /// </summary>
-        public event MetadataRemovedHandler MetadataRefreshed;
+        public event MetadataRemovedHandler MetadataRefreshed { add { this.BaseContainer.MetadataRefreshed += value; } remove { this.BaseContainer.MetadataRefreshed -= value; } }
 
         /// <summary>
         /// 刷新所有元数据成功时候引发
         /// </summary>
-        public event EventHandler AllMetadataRefreshed;
+        public event EventHandler AllMetadataRefreshed { add { this.BaseContainer.AllMetadataRefreshed += value; } remove { this.BaseContainer.AllMetadataRefreshed -= value; } }
         #endregion
     }
 }
