@@ -29,7 +29,6 @@ namespace XStream.Core
 
         private readonly IConverter nullConverter;
         private readonly IConverter simpleConverter = new SimpleValueConverter();
-        private readonly IConverter arrayConverter = new ArrayConverter();
         private readonly IConverter listConverter = new ListConverter();
         private readonly IConverter dictionaryConverter = new DictionaryConverter();
         private readonly IConverter objectConverter = new ObjectConverter();
@@ -162,10 +161,6 @@ namespace XStream.Core
             if (SimpleValueConverter.CanConvert(type))
             {
                 return this.simpleConverter;
-            }
-            if (ArrayConverter.CanConvert(type))
-            {
-                return this.arrayConverter;
             }
             if (DictionaryConverter.CanConvert(type))
             {

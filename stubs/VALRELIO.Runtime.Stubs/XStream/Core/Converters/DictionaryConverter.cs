@@ -33,17 +33,11 @@ namespace XStream.Core.Converters
 
         public void ToXml(object value, FieldInfo field, XmlWriter writer, IMarshalContext context)
         {
-            Type type = value.GetType();
-            int index = context.GetStackIndex(value);
-            if (index >= 0)
+            if (ObjectConverter.WriteReferenceOrStart(value, field, writer, context))
             {
-                context.WriteStartTag(type, field, writer);
-                writer.WriteAttributeString("ref", index.ToString(CultureInfo.InvariantCulture));
-                context.WriteEndTag(type, field, writer);
                 return;
             }
-            context.Stack(value);
-            context.WriteStartTag(type, field, writer);
+            Type type = value.GetType();
             IDictionary dictionary = value as IDictionary;
             if (dictionary != null)
             {
@@ -75,12 +69,12 @@ namespace XStream.Core.Converters
 
         public object FromXml(object parent, FieldInfo field, Type type, XmlNode xml, IMarshalContext context)
         {
-            XmlAttribute refAttribute = xml.Attributes["ref"];
-            if (refAttribute != null)
+            object result;
+            if (ObjectConverter.TryReadReference(xml, context, out result))
             {
-                return context.GetStackObject(int.Parse(refAttribute.Value, CultureInfo.InvariantCulture));
+                return result;
             }
-            object result = ObjectConverter.CreateInstance(ImplementationOf(type));
+            result = ObjectConverter.CreateInstance(ImplementationOf(type));
             context.Stack(result);
 
             IDictionary dictionary = result as IDictionary;

@@ -9,9 +9,9 @@ using System.Xml;
 namespace XStream.Core.Converters
 {
     /// <summary>
-    /// An IList (List&lt;T&gt;, ArrayList, ...) that can be created without arguments: one child element per item, named by
-    /// the item's alias (&lt;null/&gt; for null). A field typed IList&lt;T&gt;, ICollection&lt;T&gt;, IEnumerable&lt;T&gt; and the like
-    /// is read as a List&lt;T&gt; when its element has no class attribute.
+    /// A one-dimensional array or an IList (List&lt;T&gt;, ArrayList, ...) that can be created without arguments: one child
+    /// element per item, named by the item's alias (&lt;null/&gt; for null). A field typed IList&lt;T&gt;, ICollection&lt;T&gt;,
+    /// IEnumerable&lt;T&gt; and the like is read as a List&lt;T&gt; when its element has no class attribute.
     /// </summary>
     internal sealed class ListConverter : IConverter
     {
@@ -22,56 +22,65 @@ namespace XStream.Core.Converters
 
         public static bool CanConvert(Type type)
         {
+            if (type.IsArray)
+            {
+                return type.GetArrayRank() == 1;
+            }
             if (type.IsInterface)
             {
                 return type == typeof(IList) || type == typeof(ICollection) || type == typeof(IEnumerable)
                     || (type.IsGenericType && Array.IndexOf(ListInterfaces, type.GetGenericTypeDefinition()) >= 0);
             }
-            return typeof(IList).IsAssignableFrom(type) && !type.IsArray && !type.IsAbstract
+            return typeof(IList).IsAssignableFrom(type) && !type.IsAbstract
                 && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
         }
 
         public void Register(IMarshalContext context)
         {
-            // built in: used for lists when no registered converter takes them
+            // built in: used for arrays and lists when no registered converter takes them
         }
 
         public void ToXml(object value, FieldInfo field, XmlWriter writer, IMarshalContext context)
         {
-            Type type = value.GetType();
-            int index = context.GetStackIndex(value);
-            if (index >= 0)
+            if (ObjectConverter.WriteReferenceOrStart(value, field, writer, context))
             {
-                context.WriteStartTag(type, field, writer);
-                writer.WriteAttributeString("ref", index.ToString(CultureInfo.InvariantCulture));
-                context.WriteEndTag(type, field, writer);
                 return;
             }
-            context.Stack(value);
-            context.WriteStartTag(type, field, writer);
             foreach (object item in (IList)value)
             {
                 context.GetConverter(item == null ? null : item.GetType()).ToXml(item, null, writer, context);
             }
-            context.WriteEndTag(type, field, writer);
+            context.WriteEndTag(value.GetType(), field, writer);
         }
 
         public object FromXml(object parent, FieldInfo field, Type type, XmlNode xml, IMarshalContext context)
         {
-            XmlAttribute refAttribute = xml.Attributes["ref"];
-            if (refAttribute != null)
+            object referenced;
+            if (ObjectConverter.TryReadReference(xml, context, out referenced))
             {
-                return context.GetStackObject(int.Parse(refAttribute.Value, CultureInfo.InvariantCulture));
+                return referenced;
             }
-            IList list = (IList)ObjectConverter.CreateInstance(ImplementationOf(type));
-            context.Stack(list);
+            List<XmlNode> items = new List<XmlNode>();
             for (XmlNode child = xml.FirstChild; child != null; child = child.NextSibling)
             {
                 if (child.NodeType == XmlNodeType.Element)
                 {
-                    Type itemType = null;
-                    IConverter converter = context.GetConverter(child, ref itemType);
-                    list.Add(converter.FromXml(list, null, itemType, child, context));
+                    items.Add(child);
+                }
+            }
+            IList list = type.IsArray ? Array.CreateInstance(type.GetElementType(), items.Count) : (IList)ObjectConverter.CreateInstance(ImplementationOf(type));
+            context.Stack(list);
+            for (int i = 0; i < items.Count; i++)
+            {
+                Type itemType = null;
+                object item = context.GetConverter(items[i], ref itemType).FromXml(list, null, itemType, items[i], context);
+                if (type.IsArray)
+                {
+                    list[i] = item;
+                }
+                else
+                {
+                    list.Add(item);
                 }
             }
             return list;

@@ -38,20 +38,14 @@ namespace XStream.Core.Converters
                 return;
             }
             Type type = value.GetType();
-            if (!type.IsValueType)
+            if (type.IsValueType)
             {
-                int index = context.GetStackIndex(value);
-                if (index >= 0)
-                {
-                    context.WriteStartTag(type, field, writer);
-                    writer.WriteAttributeString("ref", index.ToString(CultureInfo.InvariantCulture));
-                    context.WriteEndTag(type, field, writer);
-                    return;
-                }
-                context.Stack(value);
+                context.WriteStartTag(type, field, writer);
             }
-
-            context.WriteStartTag(type, field, writer);
+            else if (WriteReferenceOrStart(value, field, writer, context))
+            {
+                return;
+            }
             MarshalContext marshalContext = context as MarshalContext;
             foreach (FieldEntry entry in GetFields(type, marshalContext))
             {
@@ -74,12 +68,42 @@ namespace XStream.Core.Converters
             context.WriteEndTag(type, field, writer);
         }
 
-        public virtual object FromXml(object parent, FieldInfo field, Type type, XmlNode xml, IMarshalContext context)
+        /// <summary>
+        /// Writes &lt;x ref="N"/&gt; and returns true when value was written before; else stacks it, writes its start tag
+        /// and returns false.
+        /// </summary>
+        internal static bool WriteReferenceOrStart(object value, FieldInfo field, XmlWriter writer, IMarshalContext context)
+        {
+            Type type = value.GetType();
+            int index = context.GetStackIndex(value);
+            if (index >= 0)
+            {
+                context.WriteStartTag(type, field, writer);
+                writer.WriteAttributeString("ref", index.ToString(CultureInfo.InvariantCulture));
+                context.WriteEndTag(type, field, writer);
+                return true;
+            }
+            context.Stack(value);
+            context.WriteStartTag(type, field, writer);
+            return false;
+        }
+
+        /// <summary>
+        /// The object an element with a ref attribute refers to; false when the element has none.
+        /// </summary>
+        internal static bool TryReadReference(XmlNode xml, IMarshalContext context, out object value)
         {
             XmlAttribute refAttribute = xml.Attributes == null ? null : xml.Attributes["ref"];
-            if (refAttribute != null)
+            value = refAttribute == null ? null : context.GetStackObject(int.Parse(refAttribute.Value, CultureInfo.InvariantCulture));
+            return refAttribute != null;
+        }
+
+        public virtual object FromXml(object parent, FieldInfo field, Type type, XmlNode xml, IMarshalContext context)
+        {
+            object referenced;
+            if (TryReadReference(xml, context, out referenced))
             {
-                return context.GetStackObject(int.Parse(refAttribute.Value, CultureInfo.InvariantCulture));
+                return referenced;
             }
             if (type == null)
             {
