@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Text;
+using System.Text.RegularExpressions;
 using VALRELIO.Runtime.Common.Logging;
 using VALRELIO.Runtime.Core;
 using VALRELIO.Runtime.Metadata.Engine;
@@ -502,7 +503,7 @@ namespace VALRELIO.Runtime.Metadata.Model.Query
 
                 IFilterInfo filter = filters[i];
 
-                IQueryPropertyInfo queryProperty = _queryEntity.Properties[filter.QueryPropertyName] as IQueryPropertyInfo;
+                IQueryPropertyInfo queryProperty = queryEntity.Properties[filter.QueryPropertyName] as IQueryPropertyInfo;
 
                 var sb = new StringBuilder();
                 sb.Append(queryProperty.CompileDataFieldExpression()[0]).Append(" ").Append(ConvertOperator.ToGSqlString(filter.Operator)).Append(" ");
@@ -517,12 +518,12 @@ namespace VALRELIO.Runtime.Metadata.Model.Query
                     else if (filter is ParameteredFilterInfo)
                     {
                         var parameteredFilterInfo = filter as ParameteredFilterInfo;
-                        sb.Append(_parameterPrefix).Append(parameteredFilterInfo.Name).Append(_parameterSuffix);
+                        sb.Append(_parameterPrefix).Append(parameteredFilterInfo.ParameterName).Append(_parameterSuffix);
                     }
                     else if (filter is PropertyFilterInfo)
                     {
                         var propertyFilterInfo = filter as PropertyFilterInfo;
-                        var comparedQueryProperty = _queryEntity.Properties[propertyFilterInfo.ComparePropertyName] as IQueryPropertyInfo;
+                        var comparedQueryProperty = queryEntity.Properties[propertyFilterInfo.ComparePropertyName] as IQueryPropertyInfo;
                         sb.Append(comparedQueryProperty.CompileDataFieldExpression()[0]);
                     }
                 }
@@ -536,7 +537,7 @@ namespace VALRELIO.Runtime.Metadata.Model.Query
                 }
                 else
                 {
-                    expression = expression.Replace("#" + i, filterStr);
+                    expression = Regex.Replace(expression, "#" + i + @"(?!\d)", m => filterStr);
                 }
 
             }

@@ -41,7 +41,7 @@ namespace VALRELIO.Runtime.Metadata.Model.Query
 
         public string CompilePropertyExpression(string cultureKey)
         {
-            string value = Regex.Replace(Expression, @"(^|\b)#(?<index>\d+)(\b|$)",
+            string value = Regex.Replace(Expression, @"#(?<index>\d+)(\b|$)",
                 delegate(Match m)
                 {
                     if (!m.Success)
