@@ -34,6 +34,14 @@ namespace VALRELIO.Runtime.Metadata.Engine.Serialization
         }
 
         /// <summary>
+        /// 序列化的注册信息，其中有运行时的模块树
+        /// </summary>
+        public ISerializerRegisterInformation RegisterInformation
+        {
+            get { return this.registerInformation; }
+        }
+
+        /// <summary>
         /// 将对象写为XML文本
         /// </summary>
         public string SerializeObject(object obj)

@@ -57,7 +57,7 @@ namespace VALRELIO.Runtime.Metadata.ModelTree.Builder.Impl
 
         private IMetadataObject[] GetMetadatas(IRootMetadataObject rootmetadata)
         {
-            object value = MetadataPath.GetValue(rootmetadata, _propertyConfig.ObjectPath) as IMetadataObject;
+            object value = MetadataPath.GetValue(rootmetadata, _propertyConfig.ObjectPath);
             List<IMetadataObject> list = new List<IMetadataObject>();
             if (_propertyConfig.Type == PropertyType.ListItem && value is System.Collections.IList)
             {

@@ -19,6 +19,7 @@ namespace VALRELIO.Runtime.Metadata.ModelTree.Builder.Impl
     {
         private ModelTreesConfig _treeConfig; 
         private Accept _externalFilter;
+        private Dictionary<ModelTreeConfig, HashSet<string>> _rejectPackageNamesTree;
 
         #region  public methods.
 
@@ -95,6 +96,9 @@ namespace VALRELIO.Runtime.Metadata.ModelTree.Builder.Impl
                             // 3.2 check the root package must be hide or not
                             if (!isRootExist && IsHideRoot(fullName)) 
                                 return; //Object root is hided.
+                            HashSet<string> rejectNames;
+                            if (!isRootExist && _rejectPackageNamesTree.TryGetValue(treeconfig, out rejectNames) && !this.Accept(rejectNames, fullName))
+                                return; //包节点被过滤
 
                             if (!nodeBuilder.Accept(metadata))
                                 return;
@@ -185,7 +189,7 @@ namespace VALRELIO.Runtime.Metadata.ModelTree.Builder.Impl
             Dictionary<ModelTreeConfig, ModelTreeNodeList> results = new Dictionary<ModelTreeConfig, ModelTreeNodeList>();
 
             //临时数据结构,记录每个ModelTree中应该reject的包名,默认为包.O(N)
-            Dictionary<ModelTreeConfig, HashSet<string>> rejectPackageNamesTree = new Dictionary<ModelTreeConfig, HashSet<string>>();
+            Dictionary<ModelTreeConfig, HashSet<string>> rejectPackageNamesTree = this._rejectPackageNamesTree = new Dictionary<ModelTreeConfig, HashSet<string>>();
 
             //已经加载的包名列表.
             List<IPackageItemInfo> rootPackages = new List<IPackageItemInfo>();

@@ -259,7 +259,7 @@ namespace VALRELIO.Runtime.Metadata.ModelTree.Serializer
                     string[] hideRoots = value.Split(new char[] { ',', '|' });
                     Array.ForEach(hideRoots, (hideRoot) =>
                     {
-                        config.AddHideRoot(hideRoot);
+                        config.AddHideRoot(hideRoot.Trim());
                     });
                 }
             }
