@@ -39,7 +39,7 @@ namespace VALRELIO.Runtime.Metadata.Model.DiffProcessor
                     else
                     {//本层与下一层合并 设值或替换
                         //设置值子节点存在值并且子节点有值并且子节点值与系统默认值不相同
-                        if (sysChildNode.HasChildNodes && sysChildNode.InnerText != childNode.InnerText)
+                        if (sysChildNode.InnerText != childNode.InnerText)
                         {
                             sysChildNode.InnerText = childNode.InnerText;//重新设置系统默认值
                         }
