@@ -70,6 +70,7 @@ namespace VALRELIO.Runtime.Metadata.Model.UI
                     ms.Position = 0;
 
                     MetadataPair pair = MetadataSerializer.Instance.Deserialize(ms, fullName, RootObjectType.Page, page.Engine);
+                    pair.SetEngine(page.Engine);
                     newpage = pair.MetadataObject as PageInfo;
                 }
             return newpage;
