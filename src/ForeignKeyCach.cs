@@ -17,7 +17,7 @@ namespace VALRELIO.Runtime.Metadata.MetadataCach
         /// </summary>
         private static readonly IGTPLog logger = VALRELIOLogManager.GetLogger<ForeignKeyCach>();
 
-        private static IDictionary<string, ExceptionWrapper> _cach = new Dictionary<string, ExceptionWrapper>();
+        private static IDictionary<string, ExceptionWrapper> _cach = new System.Collections.Concurrent.ConcurrentDictionary<string, ExceptionWrapper>();
         internal static void Init()
         {
             long logstart = logger.BeginWriteTraceLog(LogLevel.Trace, "开始初始化外键缓存");
