@@ -21,9 +21,6 @@ namespace VALRELIO.Runtime.Metadata.Tests
     /// </summary>
     public class ModelTreeTests
     {
-        /// <summary>
-        /// Also the test output's BizConfig/ModelTree/ModelTree.config, from which the start builds its trees.
-        /// </summary>
         private const string SalesConfig = @"<root>
   <modelTree id=""Sales"" includeEmptyPackage=""false"">
     <packageSelector filterAction=""Exclude"">
@@ -137,45 +134,40 @@ Package Test.ModelTree.Sales.Orders
             Directory.Delete(folder, true);
         }
 
-        private static void AssertServesSalesNodesByParentAndLevel(IModelTreeManager trees)
+        [Fact]
+        public void ManagersServeTreeNodesByParentAndLevelFromConfigAndFromTreeFiles()
         {
-            Assert.Equal("Package Test.ModelTree.Sales.Orders\nEntity Test.ModelTree.Sales.Customer 客户\n",
-                Render(trees.GetTreeNode("Sales", "Test.ModelTree.Sales", 1)));
-            Assert.Equal(@"Package Test.ModelTree.Sales.Orders
+            string bizConfig = NewFolder();
+            string modelTreeFolder = Directory.CreateDirectory(Path.Combine(bizConfig, "ModelTree")).FullName;
+            File.WriteAllText(Path.Combine(modelTreeFolder, "ModelTree.config"), SalesConfig);
+            foreach (IModelTree built in ModelTreeInternalTool.CreateModelTreeByXmlString(SalesConfig, TestEngine.Engine))
+            {
+                ModelTreeSerializer.Instance.Serialize(built, Path.Combine(modelTreeFolder, "TreeFiles", built.ModelTreeId + ".tree"));
+            }
+            Assert.NotNull(MetadataSerializer.Instance.RegisterInformation.ModelTreeManager);
+
+            string saved = VALRELIOConfigurationManager.BizConfigDirectory;
+            VALRELIOConfigurationManager.BizConfigDirectory = bizConfig;
+            try
+            {
+                foreach (string manager in new[] { "MemeryModelTreeManager", "FileModelTreeManager" })
+                {
+                    Type type = typeof(IModelTree).Assembly.GetType("VALRELIO.Runtime.Metadata.ModelTree.Impl." + manager, true);
+                    var trees = (IModelTreeManager)Activator.CreateInstance(type, true);
+
+                    Assert.Equal("Package Test.ModelTree.Sales.Orders\nEntity Test.ModelTree.Sales.Customer 客户\n",
+                        Render(trees.GetTreeNode("Sales", "Test.ModelTree.Sales", 1)));
+                    Assert.Equal(@"Package Test.ModelTree.Sales.Orders
   Entity Test.ModelTree.Sales.Orders.Order
 Entity Test.ModelTree.Sales.Customer 客户
   Condition Test.ModelTree.Sales.Customer.Code 编码
   Condition Test.ModelTree.Sales.Customer.Name
 ", Render(trees.GetTreeNode("Sales", "Test.ModelTree.Sales", 0)));
-            IModelTreeNode[] roots = trees.GetTreeNode("Sales", null, 1);
-            Assert.Contains(roots, root => root.HasChildren);
-            Assert.All(roots.SelectMany(root => root.Children), child => Assert.False(child.HasChildren));
-            Assert.Empty(trees.GetTreeNode("NoSuchTree", null));
-        }
-
-        [Fact]
-        public void StartedTreesServeNodesByParentAndLevel()
-        {
-            Assert.NotNull(TestEngine.Engine);
-
-            AssertServesSalesNodesByParentAndLevel(MetadataSerializer.Instance.RegisterInformation.ModelTreeManager);
-        }
-
-        [Fact]
-        public void TreeFilesInTheBizConfigFolderAreServedAsTheyAre()
-        {
-            string bizConfig = NewFolder();
-            string treeFiles = Path.Combine(bizConfig, "ModelTree", "TreeFiles");
-            foreach (IModelTree built in ModelTreeInternalTool.CreateModelTreeByXmlString(SalesConfig, TestEngine.Engine))
-            {
-                ModelTreeSerializer.Instance.Serialize(built, Path.Combine(treeFiles, built.ModelTreeId + ".tree"));
-            }
-            string saved = VALRELIOConfigurationManager.BizConfigDirectory;
-            VALRELIOConfigurationManager.BizConfigDirectory = bizConfig;
-            try
-            {
-                Type fileManager = typeof(IModelTree).Assembly.GetType("VALRELIO.Runtime.Metadata.ModelTree.Impl.FileModelTreeManager", true);
-                AssertServesSalesNodesByParentAndLevel((IModelTreeManager)Activator.CreateInstance(fileManager, true));
+                    IModelTreeNode[] roots = trees.GetTreeNode("Sales", null, 1);
+                    Assert.Contains(roots, root => root.HasChildren);
+                    Assert.All(roots.SelectMany(root => root.Children), child => Assert.False(child.HasChildren));
+                    Assert.Empty(trees.GetTreeNode("NoSuchTree", null));
+                }
             }
             finally
             {
