@@ -3,10 +3,12 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using VALRELIO.Runtime.Metadata.Engine;
+using VALRELIO.Runtime.Metadata.Engine.Containers;
 using VALRELIO.Runtime.Metadata.Engine.Serialization;
 using VALRELIO.Runtime.Metadata.Model;
 using VALRELIO.Runtime.Metadata.Model.Entity;
 using VALRELIO.Runtime.Metadata.Model.UI;
+using VALRELIO.Runtime.Metadata.ModelTree.InternalTool;
 using Xunit;
 
 namespace VALRELIO.Runtime.Metadata.Tests
@@ -107,7 +109,10 @@ namespace VALRELIO.Runtime.Metadata.Tests
         [Fact]
         public void CustomisedEntityLoadsMergedWithItsCoreCopyAndSavesOnlyItsDifferences()
         {
-            PersistentEntityInfo customer = TestEngine.Engine.GetObject<PersistentEntityInfo>("Test.Inheritance.Customer");
+            // an engine of its own: other tests' walks of the shared engine read the entity's lazy members, which are saved too
+            IMetadataEngine engine = new RuntimeMetadataEngine(new CompositeMetadataContainer("test",
+                new RuntimeMetadataContainer(new AssemblyMetadataStorage(typeof(InheritanceTests).Assembly.Location)), true));
+            PersistentEntityInfo customer = engine.GetObject<PersistentEntityInfo>("Test.Inheritance.Customer");
 
             Assert.True(customer.IsUserDefine);
             Assert.Equal(new[] { "Code", "Phone", "Title" }, customer.Properties.Select(p => p.Name));
