@@ -48,10 +48,10 @@ namespace VALRELIO.Runtime.Metadata.Validation.Validators.BizForm
         /// <param name="validationResults"></param>
         protected override void DoValidate(object objectToValidate, object currentTarget, ValidationURI validationUri, ValidationResults validationResults)
         {
-            NoKeyNotifierList<IRefMetadataObject> valList = objectToValidate as NoKeyNotifierList<IRefMetadataObject>;
+            NoKeyNotifierList<RefMetadataObject> valList = objectToValidate as NoKeyNotifierList<RefMetadataObject>;
             if (valList == null || valList.Count == 0)
                 return;
-            Array.ForEach(valList.ToArray(), delegate(IRefMetadataObject o)
+            Array.ForEach(valList.ToArray(), delegate(RefMetadataObject o)
             {
                 if (string.IsNullOrEmpty(o.MetadataObjectName) && o.Target == null)
                 {

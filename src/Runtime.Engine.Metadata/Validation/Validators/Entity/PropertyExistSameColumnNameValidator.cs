@@ -48,7 +48,7 @@ namespace VALRELIO.Runtime.Metadata.Validation.Validators.Entity
 			else if (currentTarget is ILinkPropertyInfo)
 			{
 				ILinkPropertyInfo lp = currentTarget as ILinkPropertyInfo;
-				if (lp.Relation != null && lp.Relation.RelationType == RelationType.Embedded)
+				if (Engine.TryGetObject<IRelationInfo>(lp.RelationName)?.RelationType == RelationType.Embedded)
 				{
 					return;
 				}
@@ -90,7 +90,7 @@ namespace VALRELIO.Runtime.Metadata.Validation.Validators.Entity
 
 			foreach (ILinkPropertyInfo px in entityInfo.GetAllLinkProperties())
 			{
-				if (px.Relation != null && px.Relation.RelationType == RelationType.Embedded)
+				if (Engine.TryGetObject<IRelationInfo>(px.RelationName)?.RelationType == RelationType.Embedded)
 				{
 					continue;
 				}

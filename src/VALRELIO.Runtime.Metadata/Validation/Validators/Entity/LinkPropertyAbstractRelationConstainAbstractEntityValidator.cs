@@ -21,7 +21,7 @@ namespace VALRELIO.Runtime.Metadata.Validation.Validators.Entity
         protected override void DoValidate(object objectToValidate, object currentTarget, ValidationURI validationUri, ValidationResults validationResults)
         {
             ILinkPropertyInfo linkProperty = objectToValidate as ILinkPropertyInfo;
-            IRelationInfo relation = linkProperty == null ? null : linkProperty.Relation;
+            IRelationInfo relation = linkProperty == null ? null : this.Engine.TryGetObject<IRelationInfo>(linkProperty.RelationName);
             if (relation == null || !relation.IsAbstracted)
             {
                 return;

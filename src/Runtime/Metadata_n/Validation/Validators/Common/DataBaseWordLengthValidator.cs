@@ -24,11 +24,17 @@ namespace VALRELIO.Runtime.Metadata.Validation.Validators.Common
 
         protected override void DoValidate(object objectToValidate, object currentTarget, ValidationURI validationUri, ValidationResults validationResults)
         {
+            //空值由非空校验报告
+            if (objectToValidate == null)
+                return;
             //query
             if (currentTarget is IQueryPropertyInfo )
             {
                 var queryProperty = currentTarget as IQueryPropertyInfo;
-                if (queryProperty.IsMultilingual && ((string) objectToValidate).Length > Q_MultilingualLength)
+                bool isMultilingual = false;
+                //映射的实体别名或属性无效时由映射的校验器报告
+                try { isMultilingual = queryProperty.IsMultilingual; } catch { }
+                if (isMultilingual && ((string) objectToValidate).Length > Q_MultilingualLength)
                 {
                     DataBaseWordLengthValidatorDefaultMessageTemplate =
                         ValidatorsResources.MultilingualLengthValidatorDefaultMessageTemplate;

@@ -6,6 +6,7 @@ using VALRELIO.Runtime.Metadata.Model.Event;
 using VALRELIO.Runtime.Metadata.Validation.ValidatorUtils;
 using VALRELIO.Runtime.Metadata.Model.Service;
 using VALRELIO.Runtime.Metadata.Model.Entity;
+using VALRELIO.Runtime.Metadata.Utils;
 
 namespace VALRELIO.Runtime.Metadata.Validation.Validators.Service
 {
@@ -25,7 +26,7 @@ namespace VALRELIO.Runtime.Metadata.Validation.Validators.Service
             IOperationEventInfo operationEventInfo = currentTarget as IOperationEventInfo;
             if(extendList != null && operationEventInfo != null)
             {
-                IEventInfo eventInfo = operationEventInfo.Event;
+                IEventInfo eventInfo = operationEventInfo.GetParent<IServiceDescriptor>().GetAllEvents().FirstOrDefault(e => e.Name == operationEventInfo.EventName);
                 if(eventInfo != null)
                 {
                     bool contains;

@@ -21,7 +21,7 @@ namespace VALRELIO.Runtime.Metadata.Validation.Validators.Table
         protected override void DoValidate(object objectToValidate, object currentTarget, ValidationURI validationUri, ValidationResults validationResults)
         {
             string message = objectToValidate as string;
-            if (!message.StartsWith(_indexPrefix, StringComparison.OrdinalIgnoreCase))
+            if (message != null && !message.StartsWith(_indexPrefix, StringComparison.OrdinalIgnoreCase))
             {
                 this.LogValidationResult(validationResults, GetMessage(objectToValidate, validationUri, message, _indexPrefix), currentTarget, validationUri);
             }

@@ -21,7 +21,7 @@ namespace VALRELIO.Runtime.Metadata.Validation.Validators.Table
         {
             string validateObject = objectToValidate as string;
 
-            if (!validateObject.StartsWith(_primaryKeyPrefix,StringComparison.OrdinalIgnoreCase))
+            if (validateObject != null && !validateObject.StartsWith(_primaryKeyPrefix,StringComparison.OrdinalIgnoreCase))
             {
                 base.LogValidationResult(validationResults, GetMessage(objectToValidate, validationUri, validateObject,_primaryKeyPrefix), currentTarget, validationUri);
             }

@@ -55,10 +55,6 @@ namespace VALRELIO.Runtime.Metadata.Validation.Validators.Table
                                 _defaultMessageTemplate = Validation.ValidatorUtils.ValidatorsResources.PrimaryKeyRepeatValidatorDefaultMessageTemplate;
                                 validationUri = new ValidationURI(currentTable.PrimaryKey.ObjectPath, "");
                                 base.LogValidationResult(validationResults, this.GetMessage(objectToValidate, validationUri, currentTable.PrimaryKey.Name), currentTarget, validationUri);
-
-                                cancel = true;
-
-                                return;
                             }
 
 
