@@ -16,7 +16,7 @@ namespace VALRELIO.Runtime.Metadata.Model {
     /// </summary>
     public MultilingualField() {
       CultureInfo[] cultures = SystemInfo.Instance.SupportedCultures;
-      CurrentCulture = SystemInfo.Instance.DefaultCulture;
+      CurrentCulture = CurrentCulture ?? SystemInfo.Instance.DefaultCulture;
 
       foreach (CultureInfo culture in cultures) {
         this.SetValue(culture, string.Empty);
@@ -58,7 +58,9 @@ namespace VALRELIO.Runtime.Metadata.Model {
     /// </summary>
     /// <param name="field">被复制过来的<see cref="MultilingualField" />对象如果为null，此操作无效</param>
     public void Assign(MultilingualField field) {
-      base.Assign(field);
+      if (field != null) {
+        base.Assign(field);
+      }
     }
 
     /// <summary>

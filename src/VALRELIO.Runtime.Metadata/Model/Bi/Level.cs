@@ -165,7 +165,7 @@ namespace VALRELIO.Runtime.Metadata.Model.BI
                 {
                     string oldValue = this.dwValue;
                     this.dwValue = value; 
-                    this.OnPropertyChanged("DwField", oldValue, value);
+                    this.OnPropertyChanged("DwValue", oldValue, value);
                 }
                 else
                 {

@@ -29,6 +29,22 @@ namespace VALRELIO.Runtime.Validation.Reflection
             get { return this.InnerNative; }
         }
 
+        /// <summary>
+        /// The property of that name, as the type describes it.
+        /// </summary>
+        public IProperty GetProperty(string propertyName)
+        {
+            return this.InnerGetProperty(propertyName);
+        }
+
+        /// <summary>
+        /// The field of that name, as the type describes it.
+        /// </summary>
+        public IField GetField(string fieldName)
+        {
+            return this.InnerGetField(fieldName);
+        }
+
         protected abstract IProperty InnerGetProperty(string propertyName);
 
         protected abstract IField InnerGetField(string fieldName);

@@ -113,7 +113,7 @@ namespace VALRELIO.Runtime.Metadata.Model.UI
             engine.VisitObjects(delegate(IRootMetadataObject rootObject, ref bool cancel)
             {
                 IPersistentEntityInfo child = rootObject as IPersistentEntityInfo;
-                if (IsAssignableFrom(child))
+                if (IsAssignableFrom(entity, child))
                 {
                     if (child != entity)
                     {
@@ -124,14 +124,14 @@ namespace VALRELIO.Runtime.Metadata.Model.UI
             return result.ToArray();
         }
 
-        private static bool IsAssignableFrom(IEntityInfo entityInfo)
+        private static bool IsAssignableFrom(IEntityInfo baseEntity, IEntityInfo entityInfo)
         {
             if (entityInfo is IPersistentEntityInfo)
             {
                 for (IPersistentEntityInfo entity = entityInfo as IPersistentEntityInfo;
                      entity != null; entity = entity.ParentEntity)
                 {
-                    if (entity == entityInfo)
+                    if (entity == baseEntity)
                         return true;
                 }
             }

@@ -27,7 +27,7 @@ namespace VALRELIO.Runtime.Metadata.Model.NamedSql
                     DataType oldValue = this.ParamDataType;
                     this.dataType = value;
                     this.OnOwnerAwareFieldChanged(oldValue, value, "dataType");
-                    this.OnPropertyChanged("DataType", oldValue, value);
+                    this.OnPropertyChanged("ParamDataType", oldValue, value);
                 }
                 else
                 {

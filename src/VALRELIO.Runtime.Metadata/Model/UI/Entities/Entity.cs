@@ -52,7 +52,7 @@ namespace VALRELIO.Runtime.Metadata.Model.UI
             }
             set
             {//因为为了引用设计Model中加的引用属性，在属性改变时，不再同时改变Data中相关值
-                DataType old = dataType;
+                DataItem old = dataItem;
                 this.dataItem = value;
                 OnOwnerAwareFieldChanged(old, value,"DataItem");
                 if (this.NotifyEnabled)

@@ -145,7 +145,7 @@ namespace VALRELIO.Runtime.Metadata.Model.BizComponent
             #endregion 
 
 
-            return bcOld;
+            return bfNew;
         }
     }
 }

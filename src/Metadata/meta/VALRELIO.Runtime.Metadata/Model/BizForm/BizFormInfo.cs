@@ -388,7 +388,7 @@ namespace VALRELIO.Runtime.Metadata.Model.BizForm
         {
             BizFormInfo resource = this.DeepClone<BizFormInfo>();
             resource.Engine = this.Engine;
-            if (this.ObjectType == RootObjectType.DataModelingBizFormTemplate)
+            if (this.ObjectType == RootObjectType.BizFormTemplate)
             {
                 resource.templateName = this.FullName;
             }

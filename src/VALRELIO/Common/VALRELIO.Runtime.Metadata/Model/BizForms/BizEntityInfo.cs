@@ -267,14 +267,14 @@ namespace VALRELIO.Runtime.Metadata.Model.BizForm {
             set {
                 string oldValue = this.bizDimension;
                 this.targetProperty.ExtData.SetValue("BizDimension", value);
-                if (NotifyEnabled) OnPropertyChanged("BizDimension", oldValue, value);
+                if (NotifyEnabled) OnPropertyChanged("BizDimName", oldValue, value);
             }
         }
         IBizDimensionInfo bizDim;
         public IBizDimensionInfo BizDim {
             get {
-                if (bizDim == null)
-                    if (!string.IsNullOrEmpty(this.bizDimension))
+                if (!string.IsNullOrEmpty(this.BizDimName))
+                    if (bizDim == null)
                         bizDim = engine.TryGetObject<IBizDimensionInfo>(this.bizDimension);
                 return bizDim;
             }

@@ -53,7 +53,7 @@ namespace VALRELIO.Runtime.Metadata.Model.UI.TreeView
                 {
                     var old = rootNodeText;
                     rootNodeText = value;
-                    OnPropertyChanged("rootNodeText", old, value);
+                    OnPropertyChanged("RootNodeText", old, value);
                 }
                 else rootNodeText = value;
             }
