@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using VALRELIO.Runtime.Metadata.Engine;
 using VALRELIO.Runtime.Metadata.Listener;
@@ -26,7 +27,8 @@ namespace VALRELIO.Runtime.Metadata.Tests
         [Fact]
         public void FormPagesWrapTheReferencedPageAndItsViews()
         {
-            BizPageInfo page = (BizPageInfo)Assert.Single(Form.Pages);
+            Assert.Equal(new[] { "Test.Helpers.CustomerPage", "Test.Helpers.OrderPage" }, Form.Pages.Select(p => p.FullName));
+            BizPageInfo page = (BizPageInfo)Form.Pages[0];
 
             Assert.Equal("Test.Helpers.CustomerPage", page.FullName);
             Assert.Equal("Test/Helpers/CustomerPage/CustomerPage.aspx", page.Url);
@@ -36,6 +38,25 @@ namespace VALRELIO.Runtime.Metadata.Tests
             Assert.Equal(600, form.Width);
             BizGridViewInfo grid = Assert.IsType<BizGridViewInfo>(page.Views[1]);
             Assert.False(grid.Visible);
+        }
+
+        [Fact]
+        public void EachKindOfViewGetsItsBusinessView()
+        {
+            BizPageInfo page = (BizPageInfo)Form.Pages[1];
+
+            Assert.Equal(new[] { typeof(BizToolbarViewInfo), typeof(BizGridViewInfo), typeof(BizTabViewInfo), typeof(BizWindowView) },
+                page.Views.Select(v => v.GetType()));
+            IBizToolbarCategoryInfo commands = Assert.Single(((BizToolbarViewInfo)page.Views[0]).Categories);
+            Assert.Equal(BizToolbarCategoryType.PagingToolbar, commands.CategoryType);
+            Assert.Equal(BizToolbarAlignType.Right, commands.AlignType);
+            Assert.Equal("Save", Assert.Single(commands.Items).Name);
+            BizTabViewInfo tabs = (BizTabViewInfo)page.Views[2];
+            Assert.Equal(2, tabs.ActiveTabIndex);
+            IBizPageViewInfo tabView = ((BizTabInfo)Assert.Single(tabs.Tabs)).BizRefView;
+            Assert.Same(page.TargetPage.Views["Lines"], tabView.TargetView);
+            Assert.Equal("明细", tabView.Text.GetValue(CultureInfo.GetCultureInfo("zh-CN")));
+            Assert.Same(page.TargetPage.Views["Lines"], ((BizWindowView)page.Views[3]).BizRefView.TargetView);
         }
 
         [Fact]

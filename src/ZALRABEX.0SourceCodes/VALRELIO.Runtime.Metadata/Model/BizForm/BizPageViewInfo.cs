@@ -93,6 +93,9 @@ namespace VALRELIO.Runtime.Metadata.Model.BizForm
                 case UI.ComponentType.TabView:
                     bizView = new BizTabViewInfo(bizPage, view);
                     break;
+                case UI.ComponentType.WindowView:
+                    bizView = new BizWindowView(bizPage, view);
+                    break;
                 default:break;
             }
             return bizView;
