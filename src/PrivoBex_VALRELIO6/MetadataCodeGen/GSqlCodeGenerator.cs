@@ -168,7 +168,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Table
         {
             if (!File.Exists(filePath))
             {
-                int separatorIndex = filePath.LastIndexOf(@"\");
+                int separatorIndex = filePath.LastIndexOf(Path.DirectorySeparatorChar);
                 if (separatorIndex > 0)
                 {
                     string dir = filePath.Substring(0, separatorIndex);

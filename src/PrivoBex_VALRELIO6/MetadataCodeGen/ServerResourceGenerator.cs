@@ -51,7 +51,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Resources
                     String filename = ((IRootMetadataObject)resource).FullName + "." + ci.Name + RESX_FILE_EXTENSION;
 
                     String fullpath = Path.Combine(resFloader, filename);
-                    re.Add(fullpath);
+                    if (!re.Contains(fullpath)) re.Add(fullpath);
                 }
             }
             return re.ToArray();
@@ -64,6 +64,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Resources
             {
                 throw new ArgumentNullException("resource", "resource metadataObject is null");
             }
+            map.Clear();
 
             MetadataList<IResourceItemInfo> list = resource.Items;
             foreach (IResourceItemInfo item in list)

@@ -68,26 +68,26 @@ namespace VALRELIO.Runtime.Metadata.CodeGen
         /// <param name="configuration"></param>
         public override void Init(ExtendedProperties configuration)
         {
-            logger.WriteTraceLog(Common.Logging.LogLevel.Fine, "AssemblyResourceLoader : initialization starting.");
+            logger.WriteTraceLog(LogLevel.Fine, "AssemblyResourceLoader : initialization starting.");
             System.Collections.ArrayList paths = configuration.GetVector("path");
 
             if (paths != null)
             {
                 foreach (string path in paths)
                 {
-                    logger.WriteTraceLog(Common.Logging.LogLevel.Fine, "AssemblyResourceLoader : adding path '" + path + "'");
+                    logger.WriteTraceLog(LogLevel.Fine, "AssemblyResourceLoader : adding path '" + path + "'");
 
                     LoadAssembly(path);
                 }
             }
 
-            logger.WriteTraceLog(Common.Logging.LogLevel.Fine, "AssemblyResourceLoader : initialization complete.");
+            logger.WriteTraceLog(LogLevel.Fine, "AssemblyResourceLoader : initialization complete.");
 
         }
 
         private void LoadAssembly(string path)
         {
-            logger.WriteTraceLog(Common.Logging.LogLevel.Debug, "AssemblyResourceLoader : trying to load \"" + path + "\"");
+            logger.WriteTraceLog(LogLevel.Debug, "AssemblyResourceLoader : trying to load \"" + path + "\"");
             String sPath;
 
             if (path == null)

@@ -71,7 +71,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Table
                 fk.Append(" ");
                 fk.Append(TABLE);
                 fk.Append(" ");
-                fk.Append(_dataTable.Name);
+                fk.Append(_dataTable.DbTableName);
                 fk.Append(NEWLINE);
                 fk.Append(ADD);
                 fk.Append(" ");
@@ -213,7 +213,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Table
             sb.Append(" ");
             sb.Append(ON);
             sb.Append(" ");
-            sb.Append(_dataTable.Name);
+            sb.Append(_dataTable.DbTableName);
             sb.Append(" ");
             sb.Append("(");
             //利用array进行遍历，取指定列，并判断是否是国际化列
@@ -428,7 +428,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Table
                         {
                             var indexName = ifo.Name;
                             if (!string.IsNullOrEmpty(indexName) && indexName.Length > 2)
-                                indexName = indexName.Substring(0, indexName.Length - 1);
+                                indexName = indexName.Substring(0, indexName.Length - 2) + "_";
                             for (int i = 0; i < keys.Length; i++)
                             {
                                 dropTableSql.AppendLine(string.Format("IF EXISTS_OBJECT('{0}', 'I', '{1}') = TRUE THEN", indexName + i, _dataTable.DbTableName));
@@ -477,7 +477,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Table
             dropTableSql.Append(" ");
             dropTableSql.Append(TABLE);
             dropTableSql.Append(" ");
-            dropTableSql.Append(_dataTable.Name);
+            dropTableSql.Append(_dataTable.DbTableName);
             dropTableSql.Append(";");
             dropTableSql.Append(NEWLINE);
             dropTableSql.AppendLine("END;");

@@ -113,7 +113,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.CodeHelpers
                     string directionName = p.Direction.ToString();
                     string runtimeTypeName = GetDataTypeName(p.ParamDataType);
                     ISqlParamInfo sqlParamInfoLast = paramMeters.Last<ISqlParamInfo>();
-                    if (p.Direction != QueryParameterDirection.Input)
+                    if (p.Direction != DirectionType.In)
                     {
                         sbParams.AppendFormat("ref {0}",
                             (string.IsNullOrEmpty(directionName) ? string.Empty : " "));

@@ -124,7 +124,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Resources
                     }
                 }
             }
-            return listFiles.ToArray();
+            return listFiles.Distinct().ToArray();
         }
 
         private string GetGeneratedFolder(IResourceInfo resource, string dir)
@@ -136,7 +136,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Resources
                 return null;
             }
 
-            string path = resource.Namespace.Replace('.', '\\') + "\\" + resource.Name;
+            string path = Path.Combine(resource.Namespace.Replace('.', Path.DirectorySeparatorChar), resource.Name);
             return GetOutputDir(dir, path);
         }
     }

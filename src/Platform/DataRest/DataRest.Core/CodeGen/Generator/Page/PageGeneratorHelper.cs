@@ -1131,7 +1131,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
             string format = @"{0}\{1}\s*.*?\b(?<FunName>[\w]+)\b(?<Content>\s*:\s*\bfunction\b.*?){2}\{3}";
             format = String.Format(format, Comment, StartTag, Comment, EndTag);
 
-            Regex reg = new Regex(format, RegexOptions.IgnoreCase | RegexOptions.ExplicitCapture | RegexOptions.Singleline);
+            Regex reg = new Regex(format, System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.ExplicitCapture | System.Text.RegularExpressions.RegexOptions.Singleline);
             MatchCollection matchs = reg.Matches(oldJs);
 
             for (int i = 0; i < matchs.Count; i++)

@@ -1,0 +1,20 @@
+using System.Net;
+
+namespace VALRELIO.Runtime.Metadata.Model.UI
+{
+    /// <summary>
+    /// 页面模型相关的静态方法集合
+    /// </summary>
+    public static class PageModelUtils
+    {
+        /// <summary>
+        /// 对字符串进行HTML编码，用于生成页面标记中的属性值
+        /// </summary>
+        /// <param name="value">原始字符串</param>
+        /// <returns>HTML编码后的字符串</returns>
+        public static string HtmlEncode(string value)
+        {
+            return WebUtility.HtmlEncode(value);
+        }
+    }
+}

@@ -1,0 +1,30 @@
+<resource>
+  <name>Texts</name>
+  <namespace>Test.CodeGen</namespace>
+  <items>
+    <resourceItem>
+      <name>Save</name>
+      <value>
+        <zh-CN>保存</zh-CN>
+        <en-US>Save</en-US>
+      </value>
+      <usedInClient>true</usedInClient>
+    </resourceItem>
+    <resourceItem>
+      <name>Welcome</name>
+      <value>
+        <zh-CN>欢迎</zh-CN>
+        <en-US>Welcome</en-US>
+      </value>
+    </resourceItem>
+    <resourceItem>
+      <name>Close</name>
+      <value>
+        <zh-CN>关闭</zh-CN>
+        <en-US>Close</en-US>
+      </value>
+      <usedInServer>false</usedInServer>
+      <usedInClient>true</usedInClient>
+    </resourceItem>
+  </items>
+</resource>
