@@ -37,7 +37,7 @@ namespace VALRELIO.Runtime.Metadata.Tests
         }
 
         /// <summary>The generated C# file, after checking that the Mono compiler parses it.</summary>
-        private static string ReadCSharp(string file)
+        internal static string ReadCSharp(string file)
         {
             var start = new ProcessStartInfo("mcs", "--parse \"" + file + "\"")
             {

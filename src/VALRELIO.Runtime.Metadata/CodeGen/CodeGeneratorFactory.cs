@@ -12,7 +12,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen
     {
         private static readonly IGTPLog logger = VALRELIOLogManager.GetLogger<CodeGeneratorFactory>();
         private static bool _inited = false;
-        public const string PageVmPath = "\\Templates\\Page\\Layout\\Vm";
+        public const string PageVmPath = "/Templates/Page/Layout/Vm";
 
         public string COMM_VM_PATH
         {
@@ -87,6 +87,8 @@ namespace VALRELIO.Runtime.Metadata.CodeGen
 
         public static IPageCodeGenerator GetPageGenerator(string sysDir, string userDir, string[] localLanguageSettings)
         {
+            AddVmPath(sysDir + PageVmPath);
+            AddVmPath(userDir + PageVmPath);
             Init();
             return new PageCodeGenerator(sysDir, userDir, localLanguageSettings);
         }

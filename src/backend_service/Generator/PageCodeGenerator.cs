@@ -53,7 +53,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
             context.Put("Page", pageInfo);
             context.Put("PageHelper", this.pageHelper);
 
-            string uiControllerFile = dir + "\\" + pageInfo.Name + "UIController.cs";
+            string uiControllerFile = Path.Combine(dir, pageInfo.Name + "UIController.cs");
             if (!File.Exists(uiControllerFile))
             {
                 uiControllerFile = this.Generate(context, PageCodeGenerator.COMM_VM_PATH + "Controller.vm", dir, pageInfo.Name + "UIController.cs");
@@ -67,7 +67,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
             isSeperate = _isSeperate;
             pageHelper.IsSeperate = _isSeperate;
             pageHelper.ReInitFields();
-            string relatedDir = pageInfo.Namespace.Replace('.', '\\') + "\\" + pageInfo.Name;
+            string relatedDir = Path.Combine(pageInfo.Namespace.Replace('.', Path.DirectorySeparatorChar), pageInfo.Name);
             string dir = GetOutputDir(projectFolder, relatedDir);
 
             VelocityContext context = new VelocityContext();
@@ -126,7 +126,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
                 genratedFilePath.AddRange(filePath);
             }
             //处理JavaScript文件,先读取已生成的内容
-            var scriptFile = dir + "\\" + pageInfo.Name + ".js";
+            var scriptFile = Path.Combine(dir, pageInfo.Name + ".js");
             if (System.IO.File.Exists(scriptFile))
             {
                 pageHelper.OldJS = File.ReadAllText(scriptFile, Encoding.UTF8);
@@ -179,7 +179,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
                 var filepaths = files.Select(f => f.FullName).ToArray();
                 removeInvalidNode(filepaths);
             }
-            foreach (var culture in SystemInfo.Instance.SupportedCultures)
+            foreach (var culture in languageSetting.Select(l => System.Globalization.CultureInfo.GetCultureInfo(l)))
             {
                 VelContext.Remove("ResList");
                 VelContext.Put("ResList", pageHelper.GetResListByCulture(culture));
@@ -222,23 +222,23 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
             List<string> filePath = new List<string>();
             for (int i = 0; i < pageHelper.ListIconCls.Count; i++)
             {
-                string strIcon = pageHelper.ListIconCls[i];
+                string strIcon = pageHelper.ListIconCls[i].Replace('\\', Path.DirectorySeparatorChar);
 
-                string strIconIndex = SysDir + "\\Images\\" + strIcon;
+                string strIconIndex = Path.Combine(SysDir, "Images", strIcon);
                 if (strIcon.Contains("USER:"))
                 {
                     strIcon = strIcon.Replace("USER:", "");
-                    strIconIndex = UserDir + "\\Images\\" + strIcon;
+                    strIconIndex = Path.Combine(UserDir, "Images", strIcon);
                 }
                 else if (strIcon.Contains("SYS:"))
                 {
                     strIcon = strIcon.Replace("SYS:", "");
-                    strIconIndex = SysDir + "\\Images\\" + strIcon;
+                    strIconIndex = Path.Combine(SysDir, "Images", strIcon);
                 }
-                string fileindex = GetOutputDir(projectFolder, "Common\\Images") + "\\" + strIcon;
-                if (strIcon.IndexOf("\\") > 0)
+                string fileindex = Path.Combine(GetOutputDir(projectFolder, Path.Combine("Common", "Images")), strIcon);
+                if (strIcon.IndexOf(Path.DirectorySeparatorChar) > 0)
                 {
-                    string dir = fileindex.Substring(0, fileindex.LastIndexOf("\\"));
+                    string dir = fileindex.Substring(0, fileindex.LastIndexOf(Path.DirectorySeparatorChar));
                     if (!Directory.Exists(dir))
                     {
                         Directory.CreateDirectory(dir);
@@ -277,14 +277,14 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
             {
                 return;
             }
-            string strActionDir = GetOutputDir(projectFolder,"Common\\Actions");
+            string strActionDir = GetOutputDir(projectFolder, Path.Combine("Common", "Actions"));
             foreach(AbstractResLibItem resLib in resActions.Items)
             {
                 string fileName = resLib.LibraryName.Replace("SYS:","").Replace("USER:","")+".js";
-                string srcPath = path + "\\" + fileName;
+                string srcPath = Path.Combine(path, fileName);
                 if(System.IO.File.Exists(srcPath))
                 {
-                    string distPath = strActionDir + "\\" + fileName;
+                    string distPath = Path.Combine(strActionDir, fileName);
                     System.IO.File.Copy(srcPath,distPath,true);
                     filePath.Add(distPath);
                 }
@@ -302,33 +302,33 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
         public string[] GetGeneratedClientFiles(IPageInfo pageInfo, string targetDir, bool isSeperate)
         {
             var generatedFilesList = new List<string>();
-            string relatedDir = pageInfo.Namespace.Replace('.', '\\') + "\\" + pageInfo.Name;
-            string fullRootPath = targetDir + "\\" + relatedDir;
-            string file = fullRootPath + "\\" + pageInfo.Name + ".aspx";
+            string relatedDir = Path.Combine(pageInfo.Namespace.Replace('.', Path.DirectorySeparatorChar), pageInfo.Name);
+            string fullRootPath = Path.Combine(targetDir, relatedDir);
+            string file = Path.Combine(fullRootPath, pageInfo.Name + ".aspx");
             generatedFilesList.Add(file);
 
             if (isSeperate)
             {
-                file = fullRootPath + "\\" + pageInfo.Name + ".jsx";
+                file = Path.Combine(fullRootPath, pageInfo.Name + ".jsx");
                 generatedFilesList.Add(file);
             }
 
-            file = fullRootPath + "\\" + pageInfo.Name + ".js";
+            file = Path.Combine(fullRootPath, pageInfo.Name + ".js");
             generatedFilesList.Add(file);
 
-            var dirPath = fullRootPath + "\\App_LocalResources";
+            var dirPath = Path.Combine(fullRootPath, "App_LocalResources");
             var dotStr = ".aspx.";
             if (isSeperate)
             {
                 dotStr = ".jsx.";
             }
-            foreach (var culture in SystemInfo.Instance.SupportedCultures)
+            foreach (var culture in languageSetting.Select(l => System.Globalization.CultureInfo.GetCultureInfo(l)))
             {
-                file = dirPath + "\\" + pageInfo.Name + dotStr + culture.Name + PageCodeGenerator.RESX_FILE_EXTENSION;
+                file = Path.Combine(dirPath, pageInfo.Name + dotStr + culture.Name + PageCodeGenerator.RESX_FILE_EXTENSION);
                 generatedFilesList.Add(file);
                 if (languageSetting[0] == culture.Name)
                 {
-                    file = dirPath + "\\" + pageInfo.Name + dotStr + "resx";
+                    file = Path.Combine(dirPath, pageInfo.Name + dotStr + "resx");
                     generatedFilesList.Add(file);
                 }
             }

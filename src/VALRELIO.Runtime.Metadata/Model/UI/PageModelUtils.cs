@@ -1,4 +1,4 @@
-using System.Net;
+using System.Security;
 
 namespace VALRELIO.Runtime.Metadata.Model.UI
 {
@@ -8,13 +8,13 @@ namespace VALRELIO.Runtime.Metadata.Model.UI
     public static class PageModelUtils
     {
         /// <summary>
-        /// 对字符串进行HTML编码，用于生成页面标记中的属性值
+        /// 对字符串进行编码，用于生成页面标记中的属性值：只转义标记中的特殊字符，其它字符原样保留
         /// </summary>
         /// <param name="value">原始字符串</param>
-        /// <returns>HTML编码后的字符串</returns>
+        /// <returns>编码后的字符串</returns>
         public static string HtmlEncode(string value)
         {
-            return WebUtility.HtmlEncode(value);
+            return SecurityElement.Escape(value);
         }
     }
 }

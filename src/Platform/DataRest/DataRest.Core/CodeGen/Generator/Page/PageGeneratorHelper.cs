@@ -51,10 +51,10 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
         /// <returns></returns>
         public static string BuildAspx(IPageInfo page, string sysDir, string userDir, string[] localLanguageSettings)
         {
-            string path = sysDir + @"\Templates\Page\Layout\Vm";
+            string path = sysDir + CodeGeneratorFactory.PageVmPath;
             CodeGeneratorFactory.AddVmPath(path);
 
-            path = userDir + @"\Templates\Page\Layout\Vm";
+            path = userDir + CodeGeneratorFactory.PageVmPath;
             CodeGeneratorFactory.AddVmPath(path);
             CodeGeneratorFactory.Init();
             PageCodeGenerator builder = new PageCodeGenerator(sysDir, userDir, localLanguageSettings);
