@@ -6,6 +6,7 @@ using System.Text;
 using VALRELIO.Runtime.Metadata.Engine.Serialization;
 using VALRELIO.Runtime.Metadata.Engine.Storages;
 using ApplicationException = System.ApplicationException;
+using DbType = System.Data.DbType;
 using VALRELIO.Runtime.Core.Transactions;
 using VALRELIO.Runtime.Metadata.Model;
 using VALRELIO.Runtime.Common.Logging;
@@ -18,8 +19,8 @@ namespace VALRELIO.Runtime.Metadata.Engine.DynamicBizComponent
     /// </summary>
     public class DefaultMetadataProvider : IMetadataProvider
     {
-        private static readonly IGTPLog logger = Common.Logging.VALRELIOLogManager.GetLogger<DefaultMetadataProvider>();
-        private static readonly IDictionary<string, MetadataStorageInfo> _storageInfos = new Dictionary<string, MetadataStorageInfo>();
+        private static readonly IGTPLog logger = VALRELIOLogManager.GetLogger<DefaultMetadataProvider>();
+        private static readonly IDictionary<string, MetadataStorageInfo> _storageInfos = new Dictionary<string, MetadataStorageInfo>(StringComparer.OrdinalIgnoreCase);
         private static Dictionary<string, MetadataPair> _rootObjectPairs = new Dictionary<string, MetadataPair>(StringComparer.OrdinalIgnoreCase);
         private static Dictionary<RootObjectType, IList<IRootMetadataObject>> _objectsByType = new Dictionary<RootObjectType, IList<IRootMetadataObject>>();
         private static readonly MetadataSerializer _serializer = MetadataSerializer.Instance;
@@ -39,6 +40,7 @@ namespace VALRELIO.Runtime.Metadata.Engine.DynamicBizComponent
                         if (!_objectsByType.ContainsKey(pair.Value.ObjectType))
                             _objectsByType.Add(pair.Value.ObjectType, new List<IRootMetadataObject>());
                         _objectsByType[pair.Value.ObjectType].Add(pair.Value.MetadataObject);
+                        _storageInfos.Add(pair.Key, new MetadataStorageInfo { MetadataFullName = pair.Key, MetadataType = pair.Value.ObjectType });
                     }
                 }
                 finally
@@ -239,7 +241,7 @@ namespace VALRELIO.Runtime.Metadata.Engine.DynamicBizComponent
             long logId = logger.BeginWriteTraceLog(LogLevel.Info, "开始从数据库反序列化元数据对象");
             try
             {
-                Dictionary<string, MetadataPair> pairs = new Dictionary<string, MetadataPair>();
+                Dictionary<string, MetadataPair> pairs = new Dictionary<string, MetadataPair>(StringComparer.OrdinalIgnoreCase);
 
                 long logId2 = logger.BeginWriteTraceLog(LogLevel.Info, "开始打开数据库获取连接");
                 GSqlDataAccess dataAccess = GSqlDataAccessFactory.GetDataAccess();

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using VALRELIO.Runtime.Metadata.Engine.Containers;
+using VALRELIO.Runtime.Metadata.Engine.DynamicBizComponent;
 using VALRELIO.Runtime.Metadata.ModelTree.InternalTool;
 
 namespace VALRELIO.Runtime.Metadata.Engine
@@ -21,13 +22,16 @@ namespace VALRELIO.Runtime.Metadata.Engine
         }
 
         /// <summary>
-        /// 建立运行时元数据引擎：宿主程序目录下所有程序集内嵌的元数据，以及平台内置元数据
+        /// 建立运行时元数据引擎：宿主程序目录下所有程序集内嵌的元数据、平台内置元数据，以及数据库中的动态业务组件
         /// </summary>
         public static void Init()
         {
             string[] assemblies = Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll");
             CompositeMetadataContainer container = new CompositeMetadataContainer(typeof(RuntimeMetadataContainer).FullName,
                 new RuntimeMetadataContainer(new AssemblyMetadataStorage(assemblies)), true);
+            DynamicMetadataContainer dynamicContainer = new DynamicMetadataContainer(new DynamicMetadataStorage());
+            dynamicContainer.Refresh();
+            container.AddContainer(typeof(DynamicMetadataContainer).FullName, dynamicContainer);
             engine = new RuntimeMetadataEngine(container);
         }
     }
