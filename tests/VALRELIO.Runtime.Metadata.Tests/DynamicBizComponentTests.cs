@@ -127,7 +127,8 @@ namespace VALRELIO.Runtime.Metadata.Tests
             IBizComponentInfo component = this.engine.GetObject<IBizComponentInfo>(name);
             Assert.Equal("订单审批", component.Alias.GetValue(ZhCN));
             Assert.Equal("dynamic", component.ExtData.GetValue("origin"));
-            Assert.Contains("Approve", component.Activities.Select(a => a.Name));
+            Assert.Equal(new[] { "Browse", "Approve" }, component.Activities.Select(a => a.Name));
+            Assert.Equal(new[] { "OrderRead", "OrderApprove" }, component.AuthItems.Select(a => a.Name));
             Assert.Equal("Approve", component.DefaultActivity.Name);
             Assert.Equal("approve", component.Activities["Approve"].Params["mode"].Value);
             Assert.Equal(new[]
