@@ -6,6 +6,7 @@
     <en-US>CRM texts</en-US>
   </alias>
   <namespace>Acme.Crm</namespace>
+  <sysVersion>1.0</sysVersion>
   <items>
     <resourceItem>
       <name>CUSTOMER_NOT_FOUND</name>
