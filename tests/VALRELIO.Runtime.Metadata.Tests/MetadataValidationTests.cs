@@ -54,7 +54,7 @@ namespace VALRELIO.Runtime.Metadata.Tests
                 "Error /properties[\"1Bad\"]/Alias: 别名长度不能超过64",
                 "Error /properties[\"class\"]/Name: 【class】是C#关键字，不能用作名称。",
                 "Error /properties[\"class\"]/Name: 【class】是NHibernate（HQL）关键字，不能用作名称。",
-                "Error /properties[\"\"]/Name: /properties[\"\"]/Name不能为空");
+                "Error /properties[\"\"]/Name: 【Name】不能为空");
         }
 
         [Fact]
@@ -84,13 +84,13 @@ namespace VALRELIO.Runtime.Metadata.Tests
         public void PropertyColumnsMustBeValidColumnsOfTheTable()
         {
             AssertReports("Broken",
-                "Error /properties[\"class\"]/ColumnName: /properties[\"class\"]/ColumnName的长度必须在0和30之间",
+                "Error /properties[\"class\"]/ColumnName: 【F_ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789】的长度必须在0和30之间",
                 "Error /properties[\"class\"]/ColumnName: 名称【F_ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789】过长，长度不能超过30个字符。",
                 "Error /properties[\"Lower\"]/ColumnName: 名称【f_lower】必须全部大写。",
                 "Error /properties[\"Amount\"]/ColumnName: 列【F_AMOUNT_K】在实体的数据表中不存在。",
                 "Error /properties[\"Amount\"]/ColumnName: 属性【Amount】的列名【F_AMOUNT_K】不能以“_K”结尾。",
                 "Warning /properties[\"1Bad\"]/ColumnName: 属性【1Bad】与属性【Code】映射到了同一列。",
-                "Error /properties[\"Note\"]/ColumnName: /properties[\"Note\"]/ColumnName不能为空");
+                "Error /properties[\"Note\"]/ColumnName: 【ColumnName】不能为空");
         }
 
         [Fact]
@@ -159,7 +159,7 @@ namespace VALRELIO.Runtime.Metadata.Tests
             primaryKey.Name = null;
             try
             {
-                AssertReports("T_NONAME", "Error /primaryKey/Name: /primaryKey/Name不能为空");
+                AssertReports("T_NONAME", "Error /primaryKey/Name: 【Name】不能为空");
             }
             finally
             {

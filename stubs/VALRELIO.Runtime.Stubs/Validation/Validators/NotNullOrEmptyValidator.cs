@@ -5,7 +5,7 @@ using System.Collections;
 namespace VALRELIO.Runtime.Validation.Validators
 {
     /// <summary>
-    /// Fails on null, on an empty string and on an empty collection.
+    /// Fails on null, on an empty string and on an empty collection. The message takes {3} the member's caption.
     /// </summary>
     public class NotNullOrEmptyValidator : Validator
     {
@@ -16,7 +16,7 @@ namespace VALRELIO.Runtime.Validation.Validators
 
         protected override string DefaultMessageTemplate
         {
-            get { return "{1}不能为空"; }
+            get { return "【{3}】不能为空"; }
         }
 
         protected override void DoValidate(object objectToValidate, object currentTarget, ValidationURI validationUri, ValidationResults validationResults)
@@ -25,7 +25,7 @@ namespace VALRELIO.Runtime.Validation.Validators
             ICollection collection = objectToValidate as ICollection;
             if (objectToValidate == null || (text != null && text.Length == 0) || (collection != null && collection.Count == 0))
             {
-                this.LogValidationResult(validationResults, this.GetMessage(objectToValidate, validationUri), currentTarget, validationUri);
+                this.LogValidationResult(validationResults, this.GetMessage(objectToValidate, validationUri, validationUri.Caption), currentTarget, validationUri);
             }
         }
     }

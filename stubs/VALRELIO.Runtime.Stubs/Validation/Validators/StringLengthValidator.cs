@@ -25,7 +25,7 @@ namespace VALRELIO.Runtime.Validation.Validators
 
         protected override string DefaultMessageTemplate
         {
-            get { return "{1}的长度必须在{4}和{5}之间"; }
+            get { return "【{3}】的长度必须在{4}和{5}之间"; }
         }
 
         protected override void DoValidate(object objectToValidate, object currentTarget, ValidationURI validationUri, ValidationResults validationResults)
