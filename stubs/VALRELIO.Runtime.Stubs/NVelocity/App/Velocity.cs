@@ -1,7 +1,4 @@
 // Stand-in for the third-party NVelocity template engine, which no registry serves.
-using System.IO;
-using NVelocity.Context;
-
 namespace NVelocity.App
 {
     /// <summary>
@@ -21,29 +18,14 @@ namespace NVelocity.App
             engine.AddProperty(key, value);
         }
 
-        public static object GetProperty(string key)
-        {
-            return engine.GetProperty(key);
-        }
-
         public static void Init()
         {
             engine.Init();
         }
 
-        public static Template GetTemplate(string name)
-        {
-            return engine.GetTemplate(name);
-        }
-
         public static Template GetTemplate(string name, string encoding)
         {
             return engine.GetTemplate(name, encoding);
-        }
-
-        public static bool Evaluate(IContext context, TextWriter writer, string logTag, string inString)
-        {
-            return engine.Evaluate(context, writer, logTag, inString);
         }
     }
 }

@@ -86,15 +86,6 @@ namespace NVelocity.App
             }
         }
 
-        /// <summary>The value of a property: one object, an ArrayList of several, or null.</summary>
-        public object GetProperty(string key)
-        {
-            lock (this.sync)
-            {
-                return this.properties.GetProperty(key);
-            }
-        }
-
         /// <summary>
         /// Creates the resource loaders from the properties and loads the macro libraries. Throws VelocityException
         /// for a loader that cannot be created, ParseErrorException for a macro library that does not parse.
@@ -255,19 +246,6 @@ namespace NVelocity.App
                 this.templates[name] = template;
                 return template;
             }
-        }
-
-        /// <summary>Renders VTL text (not a loaded template) into the writer; logTag names it in error messages.</summary>
-        public bool Evaluate(IContext context, TextWriter writer, string logTag, string inString)
-        {
-            ParsedTemplate parsed;
-            lock (this.sync)
-            {
-                this.EnsureInitialized();
-                parsed = TemplateParser.Parse(inString, logTag, this.libraryMacros.ContainsKey);
-            }
-            new Template(this, logTag, null, parsed).Merge(context, writer);
-            return true;
         }
 
         private Template Load(string name, string encodingName)

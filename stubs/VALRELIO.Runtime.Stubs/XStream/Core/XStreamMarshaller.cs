@@ -35,7 +35,7 @@ namespace XStream.Core
         }
 
         /// <summary>Registers converter: calls its Register, which registers it for its types and adds its aliases.</summary>
-        public void Register(IConverter converter)
+        private void Register(IConverter converter)
         {
             if (converter == null) throw new ArgumentNullException("converter");
             converter.Register(this.registration);
@@ -48,18 +48,6 @@ namespace XStream.Core
             {
                 this.Register(converter);
             }
-        }
-
-        /// <summary>Registers converter for type (typeof(object): the default converter; a generic type definition: its constructed types too).</summary>
-        public void RegisterConverter(Type type, IConverter converter)
-        {
-            this.registry.RegisterConverter(type, converter);
-        }
-
-        /// <summary>Maps alias (element or class name) to type; type is written by the last alias given to it.</summary>
-        public void Alias(string alias, Type type)
-        {
-            this.registry.Alias(alias, type);
         }
 
         /// <summary>Writes and reads the field fieldName declared by definedIn as an element named alias.</summary>
@@ -77,40 +65,23 @@ namespace XStream.Core
             }
         }
 
-        /// <summary>The element name that a root object of type gets (its alias, else its type name).</summary>
-        public string GetElementName(Type type)
-        {
-            return this.registry.ElementName(type);
-        }
-
         #endregion
 
         #region 写
 
         /// <summary>The XML of value (indented, no declaration).</summary>
-        public string ToXml(object value)
+        private string ToXml(object value)
         {
             StringBuilder builder = new StringBuilder();
-            using (XmlWriter writer = XmlWriter.Create(builder, CreateSettings(true)))
+            using (XmlWriter writer = XmlWriter.Create(builder, CreateSettings()))
             {
                 this.ToXml(value, writer);
             }
             return builder.ToString();
         }
 
-        /// <summary>Writes value to stream as a UTF-8 document; the stream stays open.</summary>
-        public void ToXml(object value, Stream stream)
-        {
-            using (XmlWriter writer = XmlWriter.Create(stream, CreateSettings(false)))
-            {
-                writer.WriteStartDocument();
-                this.ToXml(value, writer);
-                writer.WriteEndDocument();
-            }
-        }
-
         /// <summary>Writes value as an element at the writer's position.</summary>
-        public void ToXml(object value, XmlWriter writer)
+        private void ToXml(object value, XmlWriter writer)
         {
             if (writer == null) throw new ArgumentNullException("writer");
             MarshalContext context = new MarshalContext(this.registry);
@@ -129,13 +100,13 @@ namespace XStream.Core
             return document;
         }
 
-        private static XmlWriterSettings CreateSettings(bool omitXmlDeclaration)
+        private static XmlWriterSettings CreateSettings()
         {
             XmlWriterSettings settings = new XmlWriterSettings();
             settings.Indent = true;
             settings.IndentChars = "  ";
             settings.NewLineHandling = NewLineHandling.Entitize;
-            settings.OmitXmlDeclaration = omitXmlDeclaration;
+            settings.OmitXmlDeclaration = true;
             settings.Encoding = new UTF8Encoding(false);
             settings.CloseOutput = false;
             return settings;
@@ -144,24 +115,6 @@ namespace XStream.Core
         #endregion
 
         #region 读
-
-        /// <summary>Reads the object of an XML text.</summary>
-        public object FromXml(string xml)
-        {
-            if (xml == null) throw new ArgumentNullException("xml");
-            XmlDocument document = CreateDocument();
-            document.LoadXml(xml);
-            return this.FromXml(document);
-        }
-
-        /// <summary>Reads the object of an XML document in stream.</summary>
-        public object FromXml(Stream stream)
-        {
-            if (stream == null) throw new ArgumentNullException("stream");
-            XmlDocument document = CreateDocument();
-            document.Load(stream);
-            return this.FromXml(document);
-        }
 
         /// <summary>Reads the object of an element, or of a document's root element.</summary>
         public object FromXml(XmlNode node)
@@ -177,13 +130,6 @@ namespace XStream.Core
             Type type = null;
             IConverter converter = context.GetConverter(root, ref type);
             return converter.FromXml(null, null, type, root, context);
-        }
-
-        private static XmlDocument CreateDocument()
-        {
-            XmlDocument document = new XmlDocument();
-            document.XmlResolver = null;
-            return document;
         }
 
         #endregion
