@@ -16,16 +16,6 @@ namespace VALRELIO.Runtime.Validation
             this.results.Add(result);
         }
 
-        public bool IsValid
-        {
-            get { return this.results.Count == 0; }
-        }
-
-        public int Count
-        {
-            get { return this.results.Count; }
-        }
-
         public IEnumerator<ValidationResult> GetEnumerator()
         {
             return this.results.GetEnumerator();

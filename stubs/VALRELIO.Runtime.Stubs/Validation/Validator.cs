@@ -71,7 +71,7 @@ namespace VALRELIO.Runtime.Validation
 
         protected void LogValidationResult(ValidationResults validationResults, string message, object target, ValidationURI validationUri)
         {
-            validationResults.AddResult(new ValidationResult(message, target, validationUri, this.Tag, this, this.Level));
+            validationResults.AddResult(new ValidationResult(message, validationUri, this.Level));
         }
 
         /// <summary>

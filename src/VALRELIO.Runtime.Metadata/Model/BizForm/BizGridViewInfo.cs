@@ -101,6 +101,27 @@ namespace VALRELIO.Runtime.Metadata.Model.BizForm
             }
         }
 
+        /// <summary>
+        /// 表格的布尔属性
+        /// </summary>
+        private bool GetGridProperty(string gridPropertyName)
+        {
+            return Convert.ToBoolean(gridViewInfo.Properties[gridPropertyName].Value);
+        }
+
+        /// <summary>
+        /// 写表格的布尔属性，并以本对象的属性名发出变化通知
+        /// </summary>
+        private void SetGridProperty(string propertyName, string gridPropertyName, bool value)
+        {
+            bool oldValue = this.GetGridProperty(gridPropertyName);
+            gridViewInfo.Properties[gridPropertyName].Value = value;
+            if (NotifyEnabled)
+            {
+                OnPropertyChanged(propertyName, oldValue, value);
+            }
+        }
+
         #region IBizGridViewInfo 成员
 
         /// <summary>
@@ -124,19 +145,8 @@ namespace VALRELIO.Runtime.Metadata.Model.BizForm
         /// </summary>
         public bool ShowRowNumber
         {
-            get
-            {
-                return Convert.ToBoolean(gridViewInfo.Properties["ShowRowNumber"].Value);
-            }
-            set
-            {
-                var oldValue = this.ShowRowNumber;
-                gridViewInfo.Properties["ShowRowNumber"].Value = value;
-                if (NotifyEnabled)
-                {
-                    OnPropertyChanged("ShowRowNumber", oldValue, value);
-                }
-            }
+            get { return this.GetGridProperty("ShowRowNumber"); }
+            set { this.SetGridProperty("ShowRowNumber", "ShowRowNumber", value); }
         }
 
         /// <summary>
@@ -144,19 +154,8 @@ namespace VALRELIO.Runtime.Metadata.Model.BizForm
         /// </summary>
         public bool ShowFootRow
         {
-            get
-            {
-                return Convert.ToBoolean(gridViewInfo.Properties["ShowSummaryRow"].Value);
-            }
-            set
-            {
-                var oldValue = this.ShowFootRow;
-                gridViewInfo.Properties["ShowSummaryRow"].Value = value;
-                if (NotifyEnabled)
-                {
-                    OnPropertyChanged("ShowFootRow", oldValue, value);
-                }
-            }
+            get { return this.GetGridProperty("ShowSummaryRow"); }
+            set { this.SetGridProperty("ShowFootRow", "ShowSummaryRow", value); }
         }
 
         /// <summary>
@@ -164,19 +163,8 @@ namespace VALRELIO.Runtime.Metadata.Model.BizForm
         /// </summary>
         public bool AllowMultiRowSelect
         {
-            get
-            {
-                return Convert.ToBoolean(gridViewInfo.Properties["MultiSelect"].Value);
-            }
-            set
-            {
-                var oldValue = this.AllowMultiRowSelect;
-                gridViewInfo.Properties["MultiSelect"].Value = value;
-                if (NotifyEnabled)
-                {
-                    OnPropertyChanged("AllowMultiRowSelect", oldValue, value);
-                }
-            }
+            get { return this.GetGridProperty("MultiSelect"); }
+            set { this.SetGridProperty("AllowMultiRowSelect", "MultiSelect", value); }
         }
 
         /// <summary>
@@ -184,19 +172,8 @@ namespace VALRELIO.Runtime.Metadata.Model.BizForm
         /// </summary>
         public bool ReadOnly
         {
-            get
-            {
-                return Convert.ToBoolean(gridViewInfo.Properties["ReadOnly"].Value);
-            }
-            set
-            {
-                var oldValue = this.ReadOnly;
-                gridViewInfo.Properties["ReadOnly"].Value = value;
-                if (NotifyEnabled)
-                {
-                    OnPropertyChanged("ReadOnly", oldValue, value);
-                }
-            }
+            get { return this.GetGridProperty("ReadOnly"); }
+            set { this.SetGridProperty("ReadOnly", "ReadOnly", value); }
         }
 
         /// <summary>

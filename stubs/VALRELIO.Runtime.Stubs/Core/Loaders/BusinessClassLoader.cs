@@ -11,16 +11,11 @@ namespace VALRELIO.Runtime.Core.Loaders
     public static class BusinessClassLoader
     {
         /// <summary>
-        /// A setting that, when set, wins over the app setting (a host may point it elsewhere at run time).
-        /// </summary>
-        public static string CoreMetadataFolder { get; set; }
-
-        /// <summary>
         /// The stream of the metadata document of the full name in the folder, or null when there is none.
         /// </summary>
         public static Stream GetMetadataStream(string fullName, LoadFolder folder)
         {
-            string directory = CoreMetadataFolder ?? ConfigurationManager.AppSettings["VALRELIO.CoreMetadataFolder"];
+            string directory = ConfigurationManager.AppSettings["VALRELIO.CoreMetadataFolder"];
             if (String.IsNullOrEmpty(directory) || !Directory.Exists(directory))
             {
                 return null;

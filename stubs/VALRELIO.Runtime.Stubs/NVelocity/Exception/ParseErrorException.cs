@@ -14,15 +14,6 @@ namespace NVelocity.Exception
         public ParseErrorException(string message, string templateName, int lineNumber, int columnNumber)
             : base(message + " (" + templateName + ", line " + lineNumber + ", column " + columnNumber + ")")
         {
-            this.TemplateName = templateName;
-            this.LineNumber = lineNumber;
-            this.ColumnNumber = columnNumber;
         }
-
-        public string TemplateName { get; private set; }
-
-        public int LineNumber { get; private set; }
-
-        public int ColumnNumber { get; private set; }
     }
 }

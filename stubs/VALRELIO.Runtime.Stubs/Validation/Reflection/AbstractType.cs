@@ -37,14 +37,6 @@ namespace VALRELIO.Runtime.Validation.Reflection
             return this.InnerGetProperty(propertyName);
         }
 
-        /// <summary>
-        /// The field of that name, as the type describes it.
-        /// </summary>
-        public IField GetField(string fieldName)
-        {
-            return this.InnerGetField(fieldName);
-        }
-
         protected abstract IProperty InnerGetProperty(string propertyName);
 
         protected abstract IField InnerGetField(string fieldName);

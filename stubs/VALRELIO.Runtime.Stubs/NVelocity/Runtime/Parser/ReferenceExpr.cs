@@ -115,7 +115,7 @@ namespace NVelocity.Runtime.Parser
         private MethodInvocationException Failure(string member, System.Exception cause)
         {
             return new MethodInvocationException("Invocation of '" + member + "' in " + this.Literal + " threw " + cause.GetType().FullName
-                + ": " + cause.Message, cause, member, this.Literal, this.TemplateName, this.Line, this.Column);
+                + ": " + cause.Message, cause, this.TemplateName, this.Line, this.Column);
         }
     }
 }
