@@ -237,13 +237,15 @@ namespace VALRELIO.Runtime.Metadata.Tests
         }
 
         [Fact]
-        public void ComponentThatIsNotStoredCannotBeChangedOrRemoved()
+        public void ComponentThatIsNotStoredCannotBeChangedPublishedOrRemoved()
         {
             const string name = "Test.Dynamic.Missing";
             Assert.Throws<VALRELIOMetadataException>(() => DynamicBizComponentManager.SetDisable(name));
             var error = Assert.Throws<VALRELIOMetadataException>(() => DynamicBizComponentManager.RemoveDynamicBizComponent(name));
             Assert.Contains(name, error.Message);
             Assert.Empty(this.unpublished);
+            var notFound = Assert.Throws<VALRELIOMetadataException>(() => DynamicBizComponentManager.CreateBuilder(name).SaveAndPublish());
+            Assert.Equal(new VALRELIOMetadataException("000018$NOT_FOUND_DYNAMICBIZCIOMONENT", "").Message, notFound.Message);
         }
     }
 }

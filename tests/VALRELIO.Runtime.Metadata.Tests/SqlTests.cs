@@ -52,6 +52,19 @@ namespace VALRELIO.Runtime.Metadata.Tests
         }
 
         [Fact]
+        public void PersistentEntityWhereOnAPropertyTheEntityLacksNamesEntityAndProperty()
+        {
+            Assert.NotNull(TestEngine.Engine);
+            var paths = new Dictionary<string, string> { { "Order.Code", "Code" } };
+
+            var error = Assert.Throws<VALRELIOMetadataException>(() => new GSqlCreater("Test.Sql.Order", "Ghost", 5));
+            var withPaths = Assert.Throws<VALRELIOMetadataException>(() => new GSqlCreater("Test.Sql.Order", paths, "Ghost", 5));
+
+            Assert.Equal(new VALRELIOMetadataException("000012$CAN_NOT_FIND_PROPERTY", "Test.Sql.Order", "Ghost").Message, error.Message);
+            Assert.Equal(error.Message, withPaths.Message);
+        }
+
+        [Fact]
         public void QueryOnAnotherQueryResolvesTheInnerFiltersOnTheInnerQuery()
         {
             Assert.NotNull(TestEngine.Engine);

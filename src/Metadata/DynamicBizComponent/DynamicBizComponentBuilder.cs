@@ -374,11 +374,11 @@ namespace VALRELIO.Runtime.Metadata.Engine.DynamicBizComponent
         /// </summary>
         public IBizComponentInfo SaveAndPublish(PublishOptions options = null)
         {
+            this.CheckExist();
             using (DefaultTransactionScope tx = new DefaultTransactionScope())
             {
                 try
                 {
-                    this.CheckExist();
                     _publishService.Publish(_bizComponentInfo, options);
                     provider.Save(_bizComponentInfo);
                     tx.Complete();

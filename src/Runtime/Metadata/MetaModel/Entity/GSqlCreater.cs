@@ -197,7 +197,7 @@ namespace VALRELIO.Runtime.Metadata.Model.Entity
                     IPropertyInfo property = persistentEntityInfo[propertyName];
                     if (property == null)
                     {
-                        throw new VALRELIOMetadataException("000012$CAN_NOT_FIND_PROPERTY", propertyName);
+                        throw new VALRELIOMetadataException("000012$CAN_NOT_FIND_PROPERTY", new object[] { persistentEntityInfo.FullName, propertyName });
                     }
                     where += " AND ";
                     if (property is IPersistentPropertyInfo)
@@ -250,7 +250,7 @@ namespace VALRELIO.Runtime.Metadata.Model.Entity
                     IPropertyInfo property = persistentEntityInfo[propertyName];
                     if (property == null)
                     {
-                        throw new VALRELIOMetadataException("000012$CAN_NOT_FIND_PROPERTY", propertyName);
+                        throw new VALRELIOMetadataException("000012$CAN_NOT_FIND_PROPERTY", new object[] { persistentEntityInfo.FullName, propertyName });
                     }
                     where += " AND ";
                     if (property is IPersistentPropertyInfo)
