@@ -255,12 +255,18 @@ namespace VALRELIO.Runtime.Metadata.Engine.DynamicBizComponent
                     while (reader.Read())
                     {
                         string name = reader.GetString(0);
+                        try
+                        {
+                            string xml = reader.GetString(1);
 
-                        string xml = reader.GetString(1);
+                            object obj = _serializer.DeserializeObject(xml);
 
-                        object obj = _serializer.DeserializeObject(xml);
-
-                        pairs.Add(name, new MetadataPair((IRootMetadataObject)obj));
+                            pairs.Add(name, new MetadataPair((IRootMetadataObject)obj));
+                        }
+                        catch (Exception ex)
+                        {
+                            logger.WriteTraceLog(LogLevel.Error, "加载元数据对象失败：" + name + "，" + ex);
+                        }
                     }
                 }
                 finally
@@ -271,9 +277,9 @@ namespace VALRELIO.Runtime.Metadata.Engine.DynamicBizComponent
                 }
                 return pairs;
             }
-            catch
+            catch (Exception ex)
             {
-                logger.WriteTraceLog(LogLevel.Error, "没有初始化GTP_DYNAMIC_BIZ_COMPONENT表");
+                logger.WriteTraceLog(LogLevel.Error, "没有初始化GTP_DYNAMIC_BIZ_COMPONENT表：" + ex);
 
                 return new Dictionary<string, MetadataPair>(StringComparer.OrdinalIgnoreCase); ;
             }
