@@ -47,24 +47,27 @@ namespace VALRELIO.Runtime.Metadata.Model.UI
         public static void UpdateCurrentDataItem(IDataItem currentDataItem, IDataItem newDataItem)
         {
             List<IDataFieldInfo> customFields = currentDataItem.Fields.Where(f => f.IsCustomField).ToList();
+            List<IDataFieldInfo> originFields = currentDataItem.Fields.ToList();
             currentDataItem.Fields.Clear();
 
             // update 'currentDataItem.Fields' by 'newDataItem.Fields'
             foreach (IDataFieldInfo f in newDataItem.Fields)
             {
                 IDataFieldInfo newField = f.DeepClone<IDataFieldInfo>();
-                if (!currentDataItem.Fields.Any(field => field.Name == newField.Name))
+                IDataFieldInfo originField = originFields.FirstOrDefault(field => field.Name == newField.Name);
+                if (originField == null)
                 {
                     currentDataItem.Fields.Add(newField);
                     continue;
                 }
+
+                currentDataItem.Fields.Add(originField);
 
                 if (newField.DataItem == null)
                 {
                     continue;
                 }
 
-                IDataFieldInfo originField = currentDataItem.Fields.First(field => field.Name == newField.Name);
                 if (originField.DataItem == null)
                 {
                     originField.DataItem = newField.DataItem.DeepClone<DataItem>();
@@ -318,18 +321,18 @@ namespace VALRELIO.Runtime.Metadata.Model.UI
                 string[] names = fieldName.Split('.');
                 MetadataList<IDataFieldInfo> fields = dataItem.Fields;
 
-                foreach (string name in names)
+                for (int i = 0; i < names.Length; i++)
                 {
-                    if (fields[name].DataItem != null &&
-                        fields[name].DataItem.Fields.Count > 0)
+                    if (fields == null || !fields.Contains(names[i]))
                     {
-                        fields = fields[name].DataItem.Fields;
-                    }
-                    else
-                    {
-                        dataFieldInfo = fields[name];
                         break;
                     }
+                    if (i == names.Length - 1)
+                    {
+                        dataFieldInfo = fields[names[i]];
+                        break;
+                    }
+                    fields = fields[names[i]].DataItem != null ? fields[names[i]].DataItem.Fields : null;
                 }
             }
 
