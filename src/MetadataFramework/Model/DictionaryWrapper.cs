@@ -98,7 +98,23 @@ namespace VALRELIO.Runtime.Metadata.Model
                 return false;
             }
 
-            return this.GetHashCode() == obj.GetHashCode();
+            var other = obj as DictionaryWrapper<TKey, TValue>;
+            if (object.ReferenceEquals(other, null) || other.values.Count != this.values.Count)
+            {
+                return false;
+            }
+
+            var comparer = EqualityComparer<TValue>.Default;
+            foreach (var pair in this.values)
+            {
+                TValue otherValue;
+                if (!other.values.TryGetValue(pair.Key, out otherValue) || !comparer.Equals(pair.Value, otherValue))
+                {
+                    return false;
+                }
+            }
+
+            return true;
         }
 
         public static bool operator ==(DictionaryWrapper<TKey, TValue> dict1, DictionaryWrapper<TKey, TValue> dict2)
@@ -127,7 +143,7 @@ namespace VALRELIO.Runtime.Metadata.Model
  
             foreach (var pair in this.values)
             {
-                hashCode += pair.Key.GetHashCode() + pair.Value.GetHashCode();
+                hashCode += pair.Key.GetHashCode() + EqualityComparer<TValue>.Default.GetHashCode(pair.Value);
             }
 
             return hashCode;
