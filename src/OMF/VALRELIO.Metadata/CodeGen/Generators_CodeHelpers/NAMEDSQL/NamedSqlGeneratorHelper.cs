@@ -139,7 +139,15 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.CodeHelpers
                                     break;
                             }
                         }
+                        else
+                        {
+                            sbParams.AppendFormat("{0} ", string.IsNullOrEmpty(runtimeTypeName) ? "object" : runtimeTypeName);
+                        }
 
+                    }
+                    else
+                    {
+                        sbParams.Append("object ");
                     }
                     sbParams.AppendFormat("{0}{1}",
                             p.Name,
