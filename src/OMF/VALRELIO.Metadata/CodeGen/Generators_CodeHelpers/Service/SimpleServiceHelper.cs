@@ -21,8 +21,8 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.CodeHelpers
                 IPersistentEntityInfo entityInfo = Root as IPersistentEntityInfo;
 
                 IPersistentEntityInfo parentEntity = entityInfo.ParentEntity;
-                string keyName = entityInfo.EntityKey.PropertyName;
-                string dataTypeName = entityInfo[keyName].DataType.BasicRuntimeTypeName;
+                string keyName = entityInfo.EntityKey == null ? null : entityInfo.EntityKey.PropertyName;
+                string dataTypeName = keyName == null ? null : entityInfo[keyName].DataType.BasicRuntimeTypeName;
 
                 if (parentEntity == null ||
                     parentEntity.FullName == VALRELIO_ENTITY_ENTITY_FULLNAME)
