@@ -231,7 +231,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
                                  "LowerBound=\"" + r.LowerBound + "\" " +
                                  "Upper=\"" + r.Upper.ToShortDateString() + "\" " +
                                  "UpperBound=\"" + r.UpperBound + "\" " +
-                                 "IsNegated=\"" + r.IsNegated.ToString().ToLower() + "\"" +
+                                 "IsNegated=\"" + r.IsNegated.ToString().ToLower() + "\" " +
                                 this.BuildRulePrompt(r) + @" />");
                 }
                 else if (rule is IPropertyComparisionRuleInfo)
@@ -268,8 +268,8 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
                 else if (rule is IExpressionConstraintRuleInfo)
                 {
                     IExpressionConstraintRuleInfo r = rule as IExpressionConstraintRuleInfo;
-                    rules.Append(@"<valrelio:ExpressionConstraintRule " + this.BuildRuleID(r) +
-                                 BuildEncodeString(r.Expression, "Expression") +
+                    rules.Append(@"<valrelio:ExpressionConstraintRule " + this.BuildRuleID(r) + " " +
+                                 BuildEncodeString(r.Expression, "Expression") + " " +
                                  this.BuildRulePrompt(r) + "/>");
                 }
                 else if (rule is ICustomRuleInfo)
