@@ -74,7 +74,7 @@ namespace VALRELIO.Runtime.Metadata.Validation.Validators.Entity
 
 		private bool ExistSameColumnName(string columnName, IPersistentEntityInfo entityInfo, IPropertyInfo excludePropertyInfo)
 		{
-			if (!entityInfo.ParentEntity.IsAbstracted && ExistSameColumnName(columnName, entityInfo.ParentEntity, excludePropertyInfo))
+			if (entityInfo.ParentEntity != null && !entityInfo.ParentEntity.IsAbstracted && ExistSameColumnName(columnName, entityInfo.ParentEntity, excludePropertyInfo))
 			{
 				return true;
 			}
