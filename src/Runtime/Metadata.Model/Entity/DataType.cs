@@ -288,7 +288,10 @@ namespace VALRELIO.Runtime.Metadata.Model
             }
             else
             {
-                if (this.BasicType == (obj as DataType).BasicType)
+                DataType other = obj as DataType;
+                if (this.BasicType == other.BasicType
+                    && this.IsCollection == other.IsCollection
+                    && String.Equals(this.FullTypeName, other.FullTypeName))
                 {
                     return true;
                 }
