@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using VALRELIO.Runtime.Metadata.Model;
@@ -62,6 +63,18 @@ namespace VALRELIO.Runtime.Metadata.Tests
 
             Assert.Equal(new VALRELIOMetadataException("000012$CAN_NOT_FIND_PROPERTY", "Test.Sql.Order", "Ghost").Message, error.Message);
             Assert.Equal(error.Message, withPaths.Message);
+        }
+
+        [Fact]
+        public void PersistentEntityWhereOnANullOrADateValueIsValidGsql()
+        {
+            Assert.NotNull(TestEngine.Engine);
+
+            string isNull = new GSqlCreater("Test.Sql.Order", "Code", null).GSQL();
+            string onDate = new GSqlCreater("Test.Sql.Order", "Code", new DateTime(2026, 12, 12, 8, 30, 0)).GSQL();
+
+            Assert.EndsWith("AND Order.F_CODE IS NULL)", Flat(isNull));
+            Assert.EndsWith("AND Order.F_CODE={ts'2026-12-12 08:30:00'})", Flat(onDate));
         }
 
         [Fact]

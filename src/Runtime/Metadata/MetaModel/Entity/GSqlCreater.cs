@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Text;
 using VALRELIO.Runtime.Core;
@@ -161,11 +162,17 @@ namespace VALRELIO.Runtime.Metadata.Model.Entity
                                         temp1.CurrentJoinColumnName = link.Relation.ColumnName;
                                         temp1.ParentJoinColumnName = (old.EntityKey.KeyProperty as IPersistentPropertyInfo).ColumnName;
                                     }
+                                    else
+                                    {
+                                        temp1.CurrentJoinColumnName = (entity.EntityKey.KeyProperty as IPersistentPropertyInfo).ColumnName;
+                                        temp1.ParentJoinColumnName = link.Relation.ColumnName;
+                                    }
                                     break;
 
                             }
                         }
                         temp = temp1;
+                        entity = temp1.Entity;
                     }
                     else if (i == propertyNames.Length - 1)
                     {
@@ -223,6 +230,14 @@ namespace VALRELIO.Runtime.Metadata.Model.Entity
                             where += "='" + tem.Replace("'", "''") + "'";
                         }
                     }
+                    else if (propertyValue == null)
+                    {
+                        where += " IS NULL";
+                    }
+                    else if (propertyValue is DateTime)
+                    {
+                        where += "={ts'" + ((DateTime)propertyValue).ToString("yyyy-MM-dd HH:mm:ss") + "'}";
+                    }
                     else
                     {
                         where += "=" + propertyValue;
@@ -275,6 +290,14 @@ namespace VALRELIO.Runtime.Metadata.Model.Entity
                         {
                             where += "='" + tem.Replace("'", "''") + "'";
                         }
+                    }
+                    else if (propertyValue == null)
+                    {
+                        where += " IS NULL";
+                    }
+                    else if (propertyValue is DateTime)
+                    {
+                        where += "={ts'" + ((DateTime)propertyValue).ToString("yyyy-MM-dd HH:mm:ss") + "'}";
                     }
                     else
                     {
