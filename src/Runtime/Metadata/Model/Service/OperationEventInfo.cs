@@ -69,7 +69,7 @@ namespace VALRELIO.Runtime.Metadata.Model.Service
                     return null;
                 else if (owner.GetAllEvents().Count() == 0)
                     return null;
-                return owner.GetAllEvents().First((op) => this.EventName.Equals(op.Name));
+                return owner.GetAllEvents().FirstOrDefault((op) => this.EventName != null && this.EventName.Equals(op.Name));
             }
         }
 
