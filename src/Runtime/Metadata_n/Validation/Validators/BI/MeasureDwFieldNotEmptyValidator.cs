@@ -22,7 +22,7 @@ namespace VALRELIO.Runtime.Metadata.Validation.Validators.BI
         {
             string meaaureDwField = objectToValidate as string;
             IMeasureInfo measure = currentTarget as IMeasureInfo;
-            if(measure.MeasureType == MeasureType.Measure)return;
+            if(measure.MeasureType != MeasureType.Measure)return;
 
             IGroupInfo group = MetadataUtils.GetParent<IGroupInfo>(measure);
             IThemeInfo theme = MetadataUtils.GetParent<IThemeInfo>(measure);
