@@ -49,12 +49,12 @@ namespace VALRELIO.Runtime.Metadata.Converters
                 return ;
             }
 
-            Type itemType = list[0].GetType();
-            IConverter itemConverter = context.GetConverter(itemType);
-
+            context.Stack(list);
             context.WriteStartTag(_type, field, writer);
             foreach (object item in list)
             {
+                Type itemType = item == null ? null : item.GetType();
+                IConverter itemConverter = context.GetConverter(itemType);
                 itemConverter.ToXml(item, null, writer, context);
             }
             context.WriteEndTag(_type, field, writer);
