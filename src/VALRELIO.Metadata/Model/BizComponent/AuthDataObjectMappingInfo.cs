@@ -32,6 +32,7 @@ namespace VALRELIO.Runtime.Metadata.Model.BizComponent
                 {
                     this.targetEntity = null;
                     this.relatedPropertyName = null;
+                    this.relatedProperty = null;
                 }
                 if (NotifyEnabled)
                 {
