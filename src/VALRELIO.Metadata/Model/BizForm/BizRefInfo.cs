@@ -94,9 +94,9 @@ namespace VALRELIO.Runtime.Metadata.Model.BizForm
         {
             get
             {
-                if (refPage == null && this.engine != null && !String.IsNullOrWhiteSpace(this.RefPageConfig.RefPageName)) 
+                if (refPage == null && this.engine != null && !String.IsNullOrWhiteSpace(this.RefPageFullName)) 
                 {
-                    refPage = engine.TryGetObject<IPageInfo>(this.RefPageConfig.RefPageName);
+                    refPage = engine.TryGetObject<IPageInfo>(this.RefPageFullName);
                 }
                 return refPage;
             }
