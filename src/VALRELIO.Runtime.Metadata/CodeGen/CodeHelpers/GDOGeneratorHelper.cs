@@ -147,7 +147,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.CodeHelpers
                             break;
                         default:
                             ILinkPropertyInfo linkPropertyInfo = p as ILinkPropertyInfo;
-                            if (linkPropertyInfo.IsAbstracted)
+                            if (linkPropertyInfo != null && linkPropertyInfo.IsAbstracted)
                             {
                                 suffix = "new VALRELIOInnerList<" + GetShortName(testStr) + ">(this.GetList(" + "P_" + p.Name + "))";
                                 return suffix;
