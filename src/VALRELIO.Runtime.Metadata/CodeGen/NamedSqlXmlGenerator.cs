@@ -275,7 +275,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen
             if (statement.Parameters != null && statement.Parameters.Count > 0)
             {
                 string ibatisSql = statement.GSql;
-                Array.ForEach<ISqlParamInfo>(statement.Parameters.ToArray(), param =>
+                Array.ForEach<ISqlParamInfo>(statement.Parameters.OrderByDescending(p => p.ToString().Length).ToArray(), param =>
                 {
                     if (param.ParamDataType.BasicType == BasicDataType.VALRELIOEnum)
                     {
