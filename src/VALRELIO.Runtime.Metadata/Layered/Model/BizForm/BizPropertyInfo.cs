@@ -65,7 +65,7 @@ namespace VALRELIO.Runtime.Metadata.Model.BizForm
 
                 case BizPropertyType.RefProperty:
                     XElement configElement = new XElement("RefEntityInfo",
-                        new XElement("LinkPropertyName") {Value = refEntity.Name},
+                        new XElement("LinkPropertyName") {Value = RefEntity.Name},
                         new XElement("DisplayProperty") {Value = displayProperty},
                         new XElement("AdditionalProperty") {Value = string.Format("{0}", additionalProperty)},
 						new XElement("AdditionalPrefix") { Value = string.Format("{0}", additionalPrefix) },
@@ -133,7 +133,7 @@ namespace VALRELIO.Runtime.Metadata.Model.BizForm
         {
             targetProperty.IsMultilingual = false;
             IPersistentPropertyInfo ppi = targetProperty as IPersistentPropertyInfo;
-            ppi.IsUnicode = false;
+            if (ppi != null) ppi.IsUnicode = false;
 
             targetProperty.ExtData.RemoveByKey("S_BizPropertyType");
 
@@ -143,56 +143,56 @@ namespace VALRELIO.Runtime.Metadata.Model.BizForm
                 switch (dataType)
                 {
                     case BizDataType.Text:
-                        ppi.IsUnicode = true;
-                        ppi.DataType = new DataType(BasicDataType.String);
+                        if (ppi != null) ppi.IsUnicode = true;
+                        targetProperty.DataType = new DataType(BasicDataType.String);
                         break;
 
                     case BizDataType.Date:
-                        ppi.DataType = new DataType(BasicDataType.DateTime);
+                        targetProperty.DataType = new DataType(BasicDataType.DateTime);
                         break;
                     case BizDataType.Decimal:
-                        ppi.DataType = new DataType(BasicDataType.Decimal);
+                        targetProperty.DataType = new DataType(BasicDataType.Decimal);
                         break;
                     case BizDataType.Integer:
-                        ppi.DataType = new DataType(BasicDataType.Integer);
+                        targetProperty.DataType = new DataType(BasicDataType.Integer);
                         break;
                     case BizDataType.Bool:
-                        ppi.DataType = new DataType(BasicDataType.Boolean);
+                        targetProperty.DataType = new DataType(BasicDataType.Boolean);
                         break;
 
                     case BizDataType.Quantity:
                         targetProperty.ExtData.SetValue("S_BizPropertyType", BizQuantity);
-                        ppi.DataType = new DataType(BasicDataType.Integer);
+                        targetProperty.DataType = new DataType(BasicDataType.Integer);
                         break;
 
                     case BizDataType.Price:
                         targetProperty.ExtData.SetValue("S_BizPropertyType", BizPrice);
-                        ppi.DataType = new DataType(BasicDataType.Double);
+                        targetProperty.DataType = new DataType(BasicDataType.Double);
                         break;
 
                     case BizDataType.Amount:
                         targetProperty.ExtData.SetValue("S_BizPropertyType", BizAmount);
-                        ppi.DataType = new DataType(BasicDataType.Double);
+                        targetProperty.DataType = new DataType(BasicDataType.Double);
                         break;
 
                     case BizDataType.Remark:
-                        ppi.IsUnicode = true;
+                        if (ppi != null) ppi.IsUnicode = true;
                         targetProperty.ExtData.SetValue("S_BizPropertyType", BizRemark);
-                        ppi.DataType = new DataType(BasicDataType.StringClob);
+                        targetProperty.DataType = new DataType(BasicDataType.StringClob);
                         break;
 
                     case BizDataType.Photo:
                         targetProperty.ExtData.SetValue("S_BizPropertyType", BizPhoto);
-                        ppi.DataType = new DataType(BasicDataType.String);
+                        targetProperty.DataType = new DataType(BasicDataType.String);
                         break;
 
                     case BizDataType.Time:
                         targetProperty.ExtData.SetValue("S_BizPropertyType", BizDateTime);
-                        ppi.DataType = new DataType(BasicDataType.DateTime);
+                        targetProperty.DataType = new DataType(BasicDataType.DateTime);
                         break;
 
                     case BizDataType.BinaryBlob:
-                        ppi.DataType = new DataType(BasicDataType.BinaryBlob);
+                        targetProperty.DataType = new DataType(BasicDataType.BinaryBlob);
                         break;
 
                     default:
@@ -200,6 +200,9 @@ namespace VALRELIO.Runtime.Metadata.Model.BizForm
                 }
 
             }
+
+			if (ppi == null)
+				return;
 
 			ppi.Length = length;
 
@@ -525,9 +528,7 @@ namespace VALRELIO.Runtime.Metadata.Model.BizForm
             {
                 if (refEntity == null && propertyType == BizPropertyType.RefProperty)
                 {
-                    var config = targetProperty.ExtData.GetValue("RefPropertyConfig");
-                    XElement configElement = XElement.Parse(config);
-                    var linkPropertyName = configElement.Element("LinkPropertyName").Value;
+                    var linkPropertyName = GetRefPropertyConfigElementValue("LinkPropertyName");
                     refEntity = BizEntity.RefEntities.FirstOrDefault(c => c.Name == linkPropertyName);
                 }
                 return refEntity;
