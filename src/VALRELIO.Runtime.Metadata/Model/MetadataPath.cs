@@ -42,15 +42,19 @@ namespace VALRELIO.Runtime.Metadata.Model
                 {
                     current = GetMemberValue(current, member);
                 }
-                foreach (Capture key in match.Groups["key"].Captures)
+                foreach (Capture item in match.Groups[1].Captures)
                 {
-                    current = GetItem(current, key.Value);
-                }
-                foreach (Capture index in match.Groups["index"].Captures)
-                {
-                    IList list = current as IList;
-                    int i = int.Parse(index.Value);
-                    current = list != null && i < list.Count ? list[i] : null;
+                    string text = item.Value.Substring(1, item.Value.Length - 2);
+                    if (text.StartsWith("\""))
+                    {
+                        current = GetItem(current, text.Substring(1, text.Length - 2));
+                    }
+                    else
+                    {
+                        IList list = current as IList;
+                        int i = int.Parse(text);
+                        current = list != null && i < list.Count ? list[i] : null;
+                    }
                 }
             }
             return current;
