@@ -141,7 +141,7 @@ namespace VALRELIO.Runtime.Metadata.Model.Entity
 				return false;
 
 			var name = ((IPropertyInfo)obj).Name;
-			return Name.Equals(name);
+			return Name != null && Name.Equals(name);
 		}
 		#endregion
 	}
