@@ -89,7 +89,13 @@ namespace VALRELIO.Runtime.Metadata.Validation.Validators.Service
             {
                 return;
             }
-            var _page = page.Engine.GetObject<IPageInfo>(page.ParentPageName);
+            var _page = page.Engine.TryGetObject<IPageInfo>(page.ParentPageName);
+            if (_page == null)
+            {
+                string missingText = "子页面【" + page.FullName + "】继承的父页面【'" + page.ParentPageName + "'】不存在。";
+                this.LogValidationResult(_validationResults, missingText, _currentTarget, new ValidationURI(MetadataPath.Combine(page.ObjectPath, "ParentPageName"), ""));
+                return;
+            }
             if (!_page.IsAbstracted)
             {
                 string messageText = "父页面【'" + _page.FullName
