@@ -28,7 +28,10 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
             string outputFolder = this.GetGeneratedFolder(enumInfo, dir);
             string tempName = this.GetGeneratedFileName(enumInfo);
             
-            fs.Add(this.Generate(context, nsPrefix + "enum.vm", outputFolder, tempName));
+            if (CanOverride(Path.Combine(outputFolder, tempName), overrideCallBack))
+            {
+                fs.Add(this.Generate(context, nsPrefix + "enum.vm", outputFolder, tempName));
+            }
             
             return fs.ToArray();
         }

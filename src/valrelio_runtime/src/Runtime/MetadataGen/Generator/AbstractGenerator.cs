@@ -50,6 +50,14 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
             return fullFileName;
         }
 
+        /// <summary>
+        /// 文件不存在，或调用方同意覆盖现有文件时，才生成该文件
+        /// </summary>
+        protected static bool CanOverride(string fullFileName, Func<string, bool> overrideCallBack)
+        {
+            return overrideCallBack == null || !File.Exists(fullFileName) || overrideCallBack(fullFileName);
+        }
+
         protected string GetOutputDir(string dir, string nameSpace)
         {
             string path = Path.Combine(dir, nameSpace.Substring(nameSpace.LastIndexOf(".") + 1));
