@@ -29,7 +29,10 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
             string fileName = this.GetGeneratedFileName(namedsql);
 
            
-            fs.Add(this.Generate(context, nsPrefix + "namedsql.vm", outputFolder, fileName));
+            if (CanOverride(Path.Combine(outputFolder, fileName), overrideCallBack))
+            {
+                fs.Add(this.Generate(context, nsPrefix + "namedsql.vm", outputFolder, fileName));
+            }
             return fs.ToArray();
         }
 
