@@ -338,7 +338,7 @@ namespace VALRELIO.Runtime.Metadata.ModelTree.Builder.Impl
             foreach (var item in _treeConfig.HideRoots)
             {
                 var arg2 = item.ToLower();
-                if (arg2 == arg1 || item.StartsWith(fullName + "."))
+                if (arg2 == arg1 || arg2.StartsWith(arg1 + "."))
                     return true;
             }
             return false;
