@@ -36,7 +36,7 @@ namespace VALRELIO.Runtime.Metadata.Validation.Validators.BizForm.BizPage
                 var views = page.Views;
                 if (views == null || views.Count == 0)
                 {
-                    return;
+                    continue;
                 }
 
                 foreach (BizPageViewInfo view in views)
