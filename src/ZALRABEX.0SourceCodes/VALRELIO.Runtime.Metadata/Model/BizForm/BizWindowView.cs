@@ -26,6 +26,7 @@ namespace VALRELIO.Runtime.Metadata.Model.BizForm
             {
                 string oldValue = (TargetView as WindowViewInfo).ViewName;
                 (TargetView as WindowViewInfo).ViewName = value;
+                _BizRefView = null;
                 if (NotifyEnabled)
                 {
                     OnPropertyChanged("RefView", oldValue, value);
