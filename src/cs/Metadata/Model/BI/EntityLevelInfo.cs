@@ -70,6 +70,7 @@ namespace VALRELIO.Runtime.Metadata.Model.BI {
                     this.ParentPropertyName = null;
                     this.ChildPropertyName = null;
                     this.SourceValue = null;
+                    this.keyProperty = null;
                     this.entity = null;
                 }
             }
