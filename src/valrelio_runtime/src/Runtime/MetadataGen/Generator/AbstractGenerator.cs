@@ -31,20 +31,24 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
             catch (NVelocity.Exception.ResourceNotFoundException rnfe)
             {
                 logger.WriteExceptionLog(rnfe, "template not found");
+                throw;
             }
             catch (NVelocity.Exception.ParseErrorException pee)
             {
                 //syntax error : problem parsing template
                 logger.WriteExceptionLog(pee, "template parse error");
+                throw;
             }
             catch (NVelocity.Exception.MethodInvocationException mie)
             {
                 //something invoked in the template threw an exception
                 logger.WriteExceptionLog(mie, "method invocation error");
+                throw;
             }
             catch (System.IO.IOException ioe)
             {
                 logger.WriteExceptionLog(ioe, "io error");
+                throw;
             }
 
             return fullFileName;
