@@ -175,6 +175,7 @@ namespace VALRELIO.Runtime.Metadata.Tests
             Assert.Contains("save: function (sender) {\n    doSave();\n},", merged);
             Assert.Contains("load: function (sender) {\n}", merged);
             Assert.EndsWith("//<Bottom>\n};\n//</Bottom>", merged);
+            Assert.Equal(generated, PageGeneratorUtil.MergeJs(generated, string.Empty));
         }
     }
 }

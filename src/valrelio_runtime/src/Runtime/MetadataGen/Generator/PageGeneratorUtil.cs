@@ -50,7 +50,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
             if (string.IsNullOrEmpty(newJsContent))
                 return string.Empty;
             if (string.IsNullOrEmpty(OldJsContent))
-                return string.Empty;
+                return newJsContent;
 
             StringBuilder JsSb = new StringBuilder();
             //1.生成顶部js
