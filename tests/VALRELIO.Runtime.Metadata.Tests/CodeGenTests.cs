@@ -211,6 +211,7 @@ namespace VALRELIO.Runtime.Metadata.Tests
             Assert.Contains("Save:\"保存\"", js);
             Assert.Contains("Close:\"关闭\"", js);
             Assert.DoesNotContain("Welcome", js);
+            Assert.Contains("Close:\"Close \\\"now\\\"\"", File.ReadAllText(Path.Combine(folder, "Texts.en-US.js")));
         }
 
         [Fact]

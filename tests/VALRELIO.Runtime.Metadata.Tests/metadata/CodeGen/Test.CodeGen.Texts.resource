@@ -21,7 +21,7 @@
       <name>Close</name>
       <value>
         <zh-CN>关闭</zh-CN>
-        <en-US>Close</en-US>
+        <en-US>Close "now"</en-US>
       </value>
       <usedInServer>false</usedInServer>
       <usedInClient>true</usedInClient>

@@ -77,7 +77,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Resources
 
                 foreach (var resKey in resIdVals.Keys)
                 {
-                    string newValue = resKey + ":\"" + resIdVals[resKey] + "\"";
+                    string newValue = resKey + ":\"" + EscapeJsString(resIdVals[resKey]) + "\"";
                     if (strValue == "")
                     {
                         strValue = newValue;
@@ -95,6 +95,29 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Resources
             }
 
             return listFiles.ToArray();
+        }
+
+        private static string EscapeJsString(string value)
+        {
+            if (value == null)
+            {
+                return string.Empty;
+            }
+            StringBuilder sb = new StringBuilder(value.Length);
+            foreach (char c in value)
+            {
+                switch (c)
+                {
+                    case '\\': sb.Append("\\\\"); break;
+                    case '"': sb.Append("\\\""); break;
+                    case '\r': sb.Append("\\r"); break;
+                    case '\n': sb.Append("\\n"); break;
+                    case '\u2028': sb.Append("\\u2028"); break;
+                    case '\u2029': sb.Append("\\u2029"); break;
+                    default: sb.Append(c); break;
+                }
+            }
+            return sb.ToString();
         }
 
         public string[] GetGeneratedFiles(IResourceInfo resource, string dir)
