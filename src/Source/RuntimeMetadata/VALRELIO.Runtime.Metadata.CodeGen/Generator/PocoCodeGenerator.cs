@@ -26,7 +26,10 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
             context.Put("helper", new GDOGeneratorHelper());
             context.Put("entity", entity);
 
-            result.Add(Generate(context, AbstractGenerator.nsPrefix + "poco.vm", nameSpace, fileName));
+            if (CanOverride(Path.Combine(nameSpace, fileName), overrideCallBack))
+            {
+                result.Add(Generate(context, AbstractGenerator.nsPrefix + "poco.vm", nameSpace, fileName));
+            }
             return result.ToArray();
         }
 

@@ -22,7 +22,10 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
             string fileName = GetGeneratedFacadeServiceFileName(service);
             string serviceFacadeFileName = GetGeneratedServiceFileName(service);
             context.Put("helper", facadeServiceHelper);
-            result.Add(Generate(context, AbstractGenerator.nsPrefix+"facade_service_readonly.vm", generatedFolder, fileName));
+            if (CanOverride(Path.Combine(generatedFolder, fileName), overrideCallBack))
+            {
+                result.Add(Generate(context, AbstractGenerator.nsPrefix+"facade_service_readonly.vm", generatedFolder, fileName));
+            }
             if (!File.Exists(Path.Combine(generatedFolder, facadeServiceHelper.ClassName + AbstractGenerator.CS_FILE_EXTENSION)))
             {
                 result.Add(Generate(context, AbstractGenerator.nsPrefix + "service.vm", generatedFolder, serviceFacadeFileName));

@@ -30,7 +30,10 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
             string readonlyFileName = this.GetGeneratedEntityReadonlyFileName(entity);
             string fileName = this.GetGeneratedEntityFileName(entity);
 
-            fs.Add(this.Generate(context, nsPrefix + "entity_readonly.vm", outputFolder, readonlyFileName));
+            if (CanOverride(Path.Combine(outputFolder, readonlyFileName), overrideCallBack))
+            {
+                fs.Add(this.Generate(context, nsPrefix + "entity_readonly.vm", outputFolder, readonlyFileName));
+            }
             //增加文件断存在时不再生成文件
             if (!File.Exists(Path.Combine(outputFolder, entity.Name + AbstractGenerator.CS_FILE_EXTENSION)))
             {
@@ -59,7 +62,10 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
             if (entity is IPersistentEntityInfo && ((IPersistentEntityInfo)entity).IsAbstracted) {
                 var helper = new ComplexServiceHelper(entity);
                 context.Put("helper", helper);
-                fs.Add(this.Generate(context, nsPrefix + "complex_service_readonly.vm", outputFolder, readonlyFileName));
+                if (CanOverride(Path.Combine(outputFolder, readonlyFileName), overrideCallBack))
+                {
+                    fs.Add(this.Generate(context, nsPrefix + "complex_service_readonly.vm", outputFolder, readonlyFileName));
+                }
                 if (!File.Exists(Path.Combine(outputFolder, entity.Name + "Service.cs")))
                 {
                     fs.Add(this.Generate(context, nsPrefix + "service.vm", outputFolder, fileName));
@@ -68,7 +74,10 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Generator
             else {
                 var helper = new SimpleServiceHelper(entity);
                 context.Put("helper", helper);
-                fs.Add(this.Generate(context, nsPrefix + "simple_service_readonly.vm", outputFolder, readonlyFileName));
+                if (CanOverride(Path.Combine(outputFolder, readonlyFileName), overrideCallBack))
+                {
+                    fs.Add(this.Generate(context, nsPrefix + "simple_service_readonly.vm", outputFolder, readonlyFileName));
+                }
                 if (!File.Exists(Path.Combine(outputFolder, entity.Name + "Service.cs")))
                 {
                     fs.Add(this.Generate(context, nsPrefix + "service.vm", outputFolder, fileName));
