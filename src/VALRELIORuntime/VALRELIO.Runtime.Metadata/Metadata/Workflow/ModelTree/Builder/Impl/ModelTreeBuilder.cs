@@ -334,11 +334,11 @@ namespace VALRELIO.Runtime.Metadata.ModelTree.Builder.Impl
 
         private bool IsHideRoot(string fullName)
         {
-            var arg1 = fullName.ToLower();
+            var name = fullName.ToLower();
             foreach (var item in _treeConfig.HideRoots)
             {
-                var arg2 = item.ToLower();
-                if (arg2 == arg1 || arg2.StartsWith(arg1 + "."))
+                var hideRoot = item.ToLower();
+                if (hideRoot == name || hideRoot.StartsWith(name + "."))
                     return true;
             }
             return false;
