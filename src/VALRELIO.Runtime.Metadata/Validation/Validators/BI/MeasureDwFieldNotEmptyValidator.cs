@@ -20,7 +20,7 @@ namespace VALRELIO.Runtime.Metadata.Validation.Validators.BI
 
         protected override void DoValidate(object objectToValidate, object currentTarget, ValidationURI validationUri, ValidationResults validationResults)
         {
-            string meaaureDwField = objectToValidate as string;
+            string measureDwField = objectToValidate as string;
             IMeasureInfo measure = currentTarget as IMeasureInfo;
             if(measure.MeasureType != MeasureType.Measure)return;
 
@@ -28,7 +28,7 @@ namespace VALRELIO.Runtime.Metadata.Validation.Validators.BI
             IThemeInfo theme = MetadataUtils.GetParent<IThemeInfo>(measure);
              if( group.Entity is IPersistentEntityInfo) //此时MeasureSource的唯一属性DwField值不能为null
              {
-                 if (string.IsNullOrWhiteSpace(meaaureDwField))
+                 if (string.IsNullOrWhiteSpace(measureDwField))
                  {
                      string errmessage = string.Format("BI主题{0}的指标组{1}的指标{2}中，被校验的值不能为空。", theme.Name, group.Name,
                          measure.Name);
