@@ -187,6 +187,8 @@ namespace VALRELIO.Runtime.Metadata.Tests
         {
             const string name = "Test.Dynamic.OrderReturn";
             DynamicBizComponentManager.CreateBuilder(Source, "OrderReturn").SaveAndPublish();
+            // a stored record that cannot be read does not keep the others from loading
+            Execute(access => access.ExecuteNonQuery("INSERT INTO VALRELIO_DYNAMIC_BIZ_COMPONENT VALUES ('Test.Dynamic.Broken', '<bizComponent', 'BizComponent', NULL, CURRENT_TIMESTAMP, 1)"));
 
             AppDomain domain = AppDomain.CreateDomain("new start", null, AppDomain.CurrentDomain.SetupInformation);
             domain.SetData("database", GSqlDataAccessFactory.DatabaseFile);
@@ -220,35 +222,6 @@ namespace VALRELIO.Runtime.Metadata.Tests
             RootObjectType storedType = storage.GetStorageInfo(name.ToUpperInvariant()).MetadataType;
             DynamicBizComponentManager.RemoveDynamicBizComponent(name);
             domain.SetData("result", component.ObjectType + " " + storedType + " " + (MetadataEngineFactory.Engine.HasObject(name) ? "kept" : "removed"));
-        }
-
-        [Fact]
-        public void StoredComponentIsServedAfterANewStartBesideARecordThatCannotBeRead()
-        {
-            const string name = "Test.Dynamic.OrderHold";
-            DynamicBizComponentManager.CreateBuilder(Source, "OrderHold").SaveAndPublish();
-            Execute(access => access.ExecuteNonQuery("INSERT INTO VALRELIO_DYNAMIC_BIZ_COMPONENT VALUES ('Test.Dynamic.Broken', '<bizComponent', 'BizComponent', NULL, CURRENT_TIMESTAMP, 1)"));
-
-            AppDomain domain = AppDomain.CreateDomain("new start", null, AppDomain.CurrentDomain.SetupInformation);
-            domain.SetData("database", GSqlDataAccessFactory.DatabaseFile);
-            domain.SetData("name", name);
-            try
-            {
-                domain.DoCallBack(StartAndFind);
-                Assert.Equal(true, domain.GetData("result"));
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
-        }
-
-        private static void StartAndFind()
-        {
-            AppDomain domain = AppDomain.CurrentDomain;
-            GSqlDataAccessFactory.DatabaseFile = (string)domain.GetData("database");
-            new MetadataEngineStartupListener().OnStart(new RuntimeEventArgs());
-            domain.SetData("result", MetadataEngineFactory.Engine.HasObject((string)domain.GetData("name")));
         }
 
         [Fact]
