@@ -99,10 +99,6 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.Resources
 
         private static string EscapeJsString(string value)
         {
-            if (value == null)
-            {
-                return string.Empty;
-            }
             StringBuilder sb = new StringBuilder(value.Length);
             foreach (char c in value)
             {
