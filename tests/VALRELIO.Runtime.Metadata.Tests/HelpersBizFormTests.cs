@@ -125,6 +125,13 @@ namespace VALRELIO.Runtime.Metadata.Tests
             Assert.Equal(BasicDataType.VALRELIOEnum, target.DataType.BasicType);
             Assert.Equal("Test.Helpers.Grade", target.DataType.FullTypeName);
             Assert.Equal(BizPropertyType.EnumProperty, BizFormUtils.GetBizPropertyType(target));
+
+            BizPropertyInfo unread = new BizPropertyInfo((BizEntityInfo)Form.MasterEntity, target);
+            unread.PropertyType = BizPropertyType.ManualInputProperty;
+            unread.ResetDataType();
+
+            Assert.Equal(BasicDataType.String, target.DataType.BasicType);
+            Assert.Equal(200, target.Length);
         }
 
         [Fact]

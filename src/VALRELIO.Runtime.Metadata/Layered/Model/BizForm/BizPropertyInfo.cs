@@ -51,6 +51,11 @@ namespace VALRELIO.Runtime.Metadata.Model.BizForm
                 ((IValueChangeNotifier)targetProperty.Alias).MapChanged += new MapChangedEventHandler(RefPropertyInfoAlias_MapChanged);
             }
             propertyType = BizFormUtils.GetBizPropertyType(targetProperty);
+            //先读出目标属性的数据类型、长度、精度和默认值，ResetDataType时不会用默认值覆盖它们
+            dataType = DataType;
+            length = Length;
+            scale = Scale;
+            defaultValue = DefaultValue;
         }
 
         private void SetPropertyType()
