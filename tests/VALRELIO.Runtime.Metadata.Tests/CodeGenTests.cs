@@ -9,6 +9,7 @@ using VALRELIO.Runtime.Core;
 using VALRELIO.Runtime.Metadata.CodeGen;
 using VALRELIO.Runtime.Metadata.CodeGen.Table;
 using VALRELIO.Runtime.Metadata.Engine;
+using VALRELIO.Runtime.Metadata.Model;
 using VALRELIO.Runtime.Metadata.Model.Entity;
 using VALRELIO.Runtime.Metadata.Model.Enums;
 using VALRELIO.Runtime.Metadata.Model.NamedSql;
@@ -95,6 +96,9 @@ namespace VALRELIO.Runtime.Metadata.Tests
             Assert.Contains("argsDictionary.Add(\"newPrice\", price);", code);
             Assert.Contains("EventEngine.Publish(this, \"PriceChanged\", \"ChangePrice\", this.GetMetadataName(), EventType.After, argsDictionary);", code);
             Assert.Contains("public override Boolean ChangePrice(KeyCriteria<System.Int64> key, Decimal price)", ReadCSharp(files[1]));
+
+            string rootService = ReadCSharp(generator.GenerateService((IEntityInfo)this.engine.GetObject("Test.Helpers.Order").DeepClone(), this.dir)[0]);
+            Assert.Contains("public abstract partial class AbstractOrderService : VALRELIOEntityService<System.String, Order>, IOrderService", rootService);
         }
 
         [Fact]
@@ -110,6 +114,9 @@ namespace VALRELIO.Runtime.Metadata.Tests
             Assert.Contains("TEntity Rename(TEntity goods, String code);", code);
             Assert.Contains("return ((IGoodsService<TEntity>)this).Rename((TEntity)goods, code);", code);
             Assert.Contains("public abstract class GoodsService<TEntity> : AbstractGoodsService<TEntity> where TEntity : Goods", ReadCSharp(files[1]));
+
+            string rootService = ReadCSharp(CodeGeneratorFactory.GetEntityGenerator(this.engine).GenerateService((IEntityInfo)this.engine.GetObject("Test.Sql.Document").DeepClone(), this.dir)[0]);
+            Assert.Contains("public abstract partial class AbstractDocumentService<TEntity> : VALRELIOEntityService<System.String, TEntity>, IDocumentService", rootService);
         }
 
         [Fact]

@@ -96,7 +96,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.CodeHelpers {
 				var root = (Root as IPersistentEntityInfo);
 				var entity = root.ParentEntity;
 				var entityType = string.Empty;
-				if (entity.EntityKey == null) {
+				if (entity == null || entity.EntityKey == null) {
 					if (root.EntityKey == null) {
 						entityType = "<TKey, TEntity>";
 					}
@@ -116,7 +116,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.CodeHelpers {
 				var root = (Root as IPersistentEntityInfo);
 				var entity = root.ParentEntity;
 				var entityType = string.Empty;
-				if (entity.EntityKey == null) {
+				if (entity == null || entity.EntityKey == null) {
 					if (root.EntityKey == null) {
 						entityType = "<TKey, TEntity>";
 					}
@@ -135,20 +135,21 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.CodeHelpers {
 			get {
 				var root = (Root as IPersistentEntityInfo);
 				var parent = root.ParentEntity;
+				var parentName = parent == null ? VALRELIO_ENTITY_ENTITY_FULLNAME : parent.FullName;
 				var superClass = string.Empty;
-				if (this._dict.ContainsKey(parent.FullName)) {
-					if (parent.EntityKey == null) {
+				if (this._dict.ContainsKey(parentName)) {
+					if (parent == null || parent.EntityKey == null) {
 						if (root.EntityKey == null) {
-							superClass = this._dict[parent.FullName] + "<TKey, TEntity>";
+							superClass = this._dict[parentName] + "<TKey, TEntity>";
 						}
 						else {
 							var keyProperty = root.EntityKey.PropertyName;
 							var keyString = root[keyProperty].DataType.BasicRuntimeTypeName;
-							superClass = this._dict[parent.FullName] + "<" + keyString + ", TEntity>";
+							superClass = this._dict[parentName] + "<" + keyString + ", TEntity>";
 						}
 					}
 					else {
-						superClass = this._dict[parent.FullName] + "<TEntity>";
+						superClass = this._dict[parentName] + "<TEntity>";
 					}
 				}
 				else {
@@ -180,7 +181,7 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.CodeHelpers {
 				var root = (Root as IPersistentEntityInfo);
 				var entity = root.ParentEntity;
 				var entityType = string.Empty;
-				if (entity.EntityKey == null) {
+				if (entity == null || entity.EntityKey == null) {
 					if (root.EntityKey == null) {
 						entityType = "<TKey,TEntity>";
 					}

@@ -79,18 +79,19 @@ namespace VALRELIO.Runtime.Metadata.CodeGen.CodeHelpers
                 IPersistentEntityInfo entityInfo = Root as IPersistentEntityInfo;
 
                 IPersistentEntityInfo parentEntity = entityInfo.ParentEntity;
-                if (_dict.ContainsKey(parentEntity.FullName))
+                string parentName = parentEntity == null ? VALRELIO_ENTITY_ENTITY_FULLNAME : parentEntity.FullName;
+                if (_dict.ContainsKey(parentName))
                 {
-                    if (parentEntity.EntityKey == null)
+                    if (parentEntity == null || parentEntity.EntityKey == null)
                     {
                         string keyName = entityInfo.EntityKey.PropertyName;
                         string dataTypeName = entityInfo[keyName].DataType.BasicRuntimeTypeName;
 
-                        parentEntityService = _dict[parentEntity.FullName] + "<" + dataTypeName + ", " + Name + ">";
+                        parentEntityService = _dict[parentName] + "<" + dataTypeName + ", " + Name + ">";
                     }
                     else
                     {
-                        parentEntityService = _dict[parentEntity.FullName] + "<" + Name + ">";
+                        parentEntityService = _dict[parentName] + "<" + Name + ">";
                     }
                 }
                 else if (parentEntity.IsAbstracted)
