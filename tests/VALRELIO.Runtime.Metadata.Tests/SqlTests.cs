@@ -50,6 +50,7 @@ namespace VALRELIO.Runtime.Metadata.Tests
             Assert.Equal("SELECT T_0.F_CODE as Code, T_1.F_TITLE_ZH_CN as CustomerTitle_ZH_CN, T_1.F_TITLE_EN_US as CustomerTitle_EN_US"
                 + " FROM T_ORDER as T_0 LEFT OUTER JOIN T_CUSTOMER as T_1 on T_0.F_CUSTOMER=T_1.F_ID"
                 + " WHERE ( 1=1 AND T_0.F_CUSTOMER=:customer)", Flat(gsql));
+            Assert.EndsWith("WHERE ( 1=1 AND T_1.F_ID=:customer)", Flat(new GSqlCreater("Test.Sql.Order", paths, "Order.Customer.ID", ":customer").GSQL()));
         }
 
         [Fact]

@@ -199,24 +199,33 @@ namespace VALRELIO.Runtime.Metadata.Model.Entity
             {
                 foreach (var para in Params)
                 {
-                    string propertyName = para.Key;
+                    //属性路径如Order.Customer.CustomerID：首段是根节点，中间各段是已选出的关联节点
+                    string[] propertyNames = para.Key.Split('.');
+                    string propertyName = propertyNames[propertyNames.Length - 1];
                     object propertyValue = para.Value;
-                    IPropertyInfo property = persistentEntityInfo[propertyName];
+                    SelectNode node = root;
+                    IPersistentEntityInfo entity = persistentEntityInfo;
+                    for (int i = 1; i < propertyNames.Length - 1; i++)
+                    {
+                        node = node.ChildNodes[propertyNames[i]];
+                        entity = node.Entity;
+                    }
+                    IPropertyInfo property = entity[propertyName];
                     if (property == null)
                     {
-                        throw new VALRELIOMetadataException("000012$CAN_NOT_FIND_PROPERTY", new object[] { persistentEntityInfo.FullName, propertyName });
+                        throw new VALRELIOMetadataException("000012$CAN_NOT_FIND_PROPERTY", new object[] { entity.FullName, propertyName });
                     }
                     where += " AND ";
                     if (property is IPersistentPropertyInfo)
                     {
                         IPersistentPropertyInfo persTemp = property as IPersistentPropertyInfo;
                         string[] columns = (persTemp as IPropertyExpression).CompileDataFieldExpression(SystemInfo.Instance.CurrentCultureKey);
-                        where += root.AsName + "." + columns[0];
+                        where += node.AsName + "." + columns[0];
                     }
-                    else if (persistentEntityInfo[propertyName] is ILinkPropertyInfo)
+                    else if (entity[propertyName] is ILinkPropertyInfo)
                     {
-                        ILinkPropertyInfo link = persistentEntityInfo[propertyName] as ILinkPropertyInfo;
-                        where += root.AsName + "." + link.ColumnName;
+                        ILinkPropertyInfo link = entity[propertyName] as ILinkPropertyInfo;
+                        where += node.AsName + "." + link.ColumnName;
                     }
                     if (propertyValue is string)
                     {
