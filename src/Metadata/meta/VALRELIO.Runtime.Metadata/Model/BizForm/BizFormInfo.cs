@@ -346,10 +346,10 @@ namespace VALRELIO.Runtime.Metadata.Model.BizForm
                 if (e.OldValue is IBizCustomPageInfo)
                 {
                     customPages.Remove(e.OldValue as IBizCustomPageInfo);
-                    if (e.NewValue is IBizCustomPageInfo)
-                    {
-                        customPages.Add(e.NewValue as IBizCustomPageInfo);
-                    }
+                }
+                if (e.NewValue is IBizCustomPageInfo)
+                {
+                    customPages.Add(e.NewValue as IBizCustomPageInfo);
                 }
                 break;
             }
